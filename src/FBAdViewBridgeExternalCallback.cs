@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    internal delegate void FBAdViewBridgeExternalCallback(int uniqueId);
+
+    internal delegate void FBAdViewBridgeErrorExternalCallback(int uniqueId, string error);
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    internal delegate void FBInterstitialAdBridgeExternalCallback(int uniqueId);
+
+    internal delegate void FBInterstitialAdBridgeErrorExternalCallback(int uniqueId, string error);
+}
