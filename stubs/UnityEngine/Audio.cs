@@ -1,0 +1,54 @@
+// Stand-in for Unity's AudioSource, AudioClip and ParticleSystem (UnityEngine): play state only, no device.
+namespace UnityEngine {
+	public sealed class AudioClip : Object {
+		public float length { get; set; }
+	}
+
+	public sealed class AudioSource : Behaviour {
+		[System.NonSerialized] bool playing;
+
+		public AudioClip clip { get; set; }
+		public bool playOnAwake { get; set; } = true;
+		public bool loop { get; set; }
+		public bool mute { get; set; }
+		public float volume { get; set; } = 1f;
+
+		public bool isPlaying {
+			get { return playing; }
+		}
+
+		public void Play () {
+			playing = true;
+		}
+
+		public void Stop () {
+			playing = false;
+		}
+
+		public void Pause () {
+			playing = false;
+		}
+
+		public void PlayOneShot (AudioClip clip) {
+		}
+	}
+
+	public sealed class ParticleSystem : Component {
+		[System.NonSerialized] bool playing;
+
+		public bool isPlaying {
+			get { return playing; }
+		}
+
+		public void Play () {
+			playing = true;
+		}
+
+		public void Stop () {
+			playing = false;
+		}
+
+		public void Clear () {
+		}
+	}
+}

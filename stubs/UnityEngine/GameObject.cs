@@ -1,0 +1,198 @@
+// Stand-in for Unity's GameObject (UnityEngine): components, active state, layer, tag, Find.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public sealed class GameObject : Object {
+		[NonSerialized] internal List<Component> components = new List<Component> ();
+		[NonSerialized] internal bool selfActive = true;
+		[NonSerialized] int objectLayer;
+		[NonSerialized] string objectTag = "Untagged";
+
+		public GameObject () : this ("New Game Object") {
+		}
+
+		public GameObject (string name) {
+			this.name = name;
+			Engine.AttachTransform (this, new Transform ());
+		}
+
+		public GameObject (string name, params Type[] components) : this (name) {
+			foreach (Type t in components) AddComponent (t);
+		}
+
+		internal GameObject (string name, bool bare) {
+			this.name = name;
+		}
+
+		public Transform transform {
+			get { return components.Count > 0 ? components[0] as Transform : null; }
+		}
+
+		public GameObject gameObject {
+			get { return this; }
+		}
+
+		public int layer {
+			get { return objectLayer; }
+			set { objectLayer = value; }
+		}
+
+		public string tag {
+			get { return objectTag; }
+			set { objectTag = value; }
+		}
+
+		public bool CompareTag (string t) {
+			return objectTag == t;
+		}
+
+		public bool activeSelf {
+			get { return selfActive; }
+		}
+
+		public bool activeInHierarchy {
+			get {
+				if (destroyed) return false;
+				Transform t = transform;
+				while (t != null) {
+					if (!t.gameObject.selfActive) return false;
+					t = t.parent;
+				}
+				return true;
+			}
+		}
+
+		public void SetActive (bool value) {
+			if (destroyed || selfActive == value) return;
+			bool wasActive = activeInHierarchy;
+			selfActive = value;
+			bool isActive = activeInHierarchy;
+			if (wasActive && !isActive) Engine.Deactivated (this);
+			if (!wasActive && isActive) Engine.Activated (this);
+		}
+
+		public Component AddComponent (Type componentType) {
+			return Engine.AddComponent (this, componentType);
+		}
+
+		public T AddComponent<T> () where T : Component {
+			return (T)AddComponent (typeof (T));
+		}
+
+		public Component GetComponent (Type type) {
+			foreach (Component c in components)
+				if (!c.destroyed && type.IsInstanceOfType (c)) return c;
+			return null;
+		}
+
+		public T GetComponent<T> () {
+			return (T)(object)GetComponent (typeof (T));
+		}
+
+		public Component GetComponent (string type) {
+			foreach (Component c in components)
+				if (!c.destroyed && c.GetType ().Name == type) return c;
+			return null;
+		}
+
+		public Component[] GetComponents (Type type) {
+			List<Component> found = new List<Component> ();
+			foreach (Component c in components)
+				if (!c.destroyed && type.IsInstanceOfType (c)) found.Add (c);
+			return found.ToArray ();
+		}
+
+		public T[] GetComponents<T> () {
+			List<T> found = new List<T> ();
+			foreach (Component c in components)
+				if (!c.destroyed && c is T) found.Add ((T)(object)c);
+			return found.ToArray ();
+		}
+
+		public Component GetComponentInChildren (Type type, bool includeInactive = false) {
+			if (includeInactive || activeInHierarchy) {
+				Component c = GetComponent (type);
+				if (c != null) return c;
+			}
+			Transform t = transform;
+			for (int i = 0; i < t.childCount; i++) {
+				Component c = t.GetChild (i).gameObject.GetComponentInChildren (type, includeInactive);
+				if (c != null) return c;
+			}
+			return null;
+		}
+
+		public T GetComponentInChildren<T> (bool includeInactive = false) {
+			return (T)(object)GetComponentInChildren (typeof (T), includeInactive);
+		}
+
+		public T[] GetComponentsInChildren<T> (bool includeInactive = false) {
+			List<T> found = new List<T> ();
+			CollectInChildren (found, includeInactive);
+			return found.ToArray ();
+		}
+
+		void CollectInChildren<T> (List<T> found, bool includeInactive) {
+			if (!includeInactive && !activeInHierarchy) return;
+			found.AddRange (GetComponents<T> ());
+			Transform t = transform;
+			for (int i = 0; i < t.childCount; i++)
+				t.GetChild (i).gameObject.CollectInChildren (found, includeInactive);
+		}
+
+		public T GetComponentInParent<T> () {
+			Transform t = transform;
+			while (t != null) {
+				if (t.gameObject.activeInHierarchy) {
+					T c = t.gameObject.GetComponent<T> ();
+					if (c != null) return c;
+				}
+				t = t.parent;
+			}
+			return default (T);
+		}
+
+		public static GameObject Find (string name) {
+			if (string.IsNullOrEmpty (name)) return null;
+			if (name.StartsWith ("/")) {
+				string rest = name.Substring (1);
+				int slash = rest.IndexOf ('/');
+				string first = slash < 0 ? rest : rest.Substring (0, slash);
+				foreach (Transform root in Engine.Roots ()) {
+					if (root.name != first || !root.gameObject.activeInHierarchy) continue;
+					if (slash < 0) return root.gameObject;
+					Transform found = root.FindActive (rest.Substring (slash + 1));
+					if (found != null) return found.gameObject;
+				}
+				return null;
+			}
+			int cut = name.IndexOf ('/');
+			string head = cut < 0 ? name : name.Substring (0, cut);
+			foreach (GameObject go in Engine.AllGameObjects ()) {
+				if (go.name != head || !go.activeInHierarchy) continue;
+				if (cut < 0) return go;
+				Transform found = go.transform.FindActive (name.Substring (cut + 1));
+				if (found != null) return found.gameObject;
+			}
+			return null;
+		}
+
+		public static GameObject FindWithTag (string tag) {
+			foreach (GameObject go in Engine.AllGameObjects ())
+				if (go.objectTag == tag && go.activeInHierarchy) return go;
+			return null;
+		}
+
+		public static GameObject FindGameObjectWithTag (string tag) {
+			return FindWithTag (tag);
+		}
+
+		public static GameObject[] FindGameObjectsWithTag (string tag) {
+			List<GameObject> found = new List<GameObject> ();
+			foreach (GameObject go in Engine.AllGameObjects ())
+				if (go.objectTag == tag && go.activeInHierarchy) found.Add (go);
+			return found.ToArray ();
+		}
+	}
+}

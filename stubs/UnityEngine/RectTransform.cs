@@ -1,0 +1,123 @@
+// Stand-in for Unity's RectTransform (UnityEngine): anchors, pivot, size and the rect they give.
+using System;
+
+namespace UnityEngine {
+	public class RectTransform : Transform {
+		Vector2 rectAnchorMin = new Vector2 (0.5f, 0.5f);
+		Vector2 rectAnchorMax = new Vector2 (0.5f, 0.5f);
+		Vector2 rectSizeDelta = new Vector2 (100f, 100f);
+		Vector2 rectPivot = new Vector2 (0.5f, 0.5f);
+		Vector2 rectAnchoredPosition = Vector2.zero;
+
+		public override Vector3 localPosition {
+			get {
+				Vector2 a = AnchorReference ();
+				return new Vector3 (a.x + rectAnchoredPosition.x, a.y + rectAnchoredPosition.y, localPos.z);
+			}
+			set {
+				Vector2 a = AnchorReference ();
+				rectAnchoredPosition = new Vector2 (value.x - a.x, value.y - a.y);
+				localPos = value;
+			}
+		}
+
+		public Vector2 anchorMin {
+			get { return rectAnchorMin; }
+			set { rectAnchorMin = value; }
+		}
+
+		public Vector2 anchorMax {
+			get { return rectAnchorMax; }
+			set { rectAnchorMax = value; }
+		}
+
+		public Vector2 pivot {
+			get { return rectPivot; }
+			set { rectPivot = value; }
+		}
+
+		public Vector2 sizeDelta {
+			get { return rectSizeDelta; }
+			set { rectSizeDelta = value; }
+		}
+
+		public Vector2 anchoredPosition {
+			get { return rectAnchoredPosition; }
+			set { rectAnchoredPosition = value; }
+		}
+
+		public Vector3 anchoredPosition3D {
+			get {
+				Vector2 p = anchoredPosition;
+				return new Vector3 (p.x, p.y, localPos.z);
+			}
+			set {
+				anchoredPosition = new Vector2 (value.x, value.y);
+				localPos.z = value.z;
+			}
+		}
+
+		public Vector2 offsetMin {
+			get { return anchoredPosition - Vector2.Scale (rectSizeDelta, rectPivot); }
+			set {
+				Vector2 d = value - offsetMin;
+				rectSizeDelta -= d;
+				anchoredPosition += Vector2.Scale (d, Vector2.one - rectPivot);
+			}
+		}
+
+		public Vector2 offsetMax {
+			get { return anchoredPosition + Vector2.Scale (rectSizeDelta, Vector2.one - rectPivot); }
+			set {
+				Vector2 d = value - offsetMax;
+				rectSizeDelta += d;
+				anchoredPosition += Vector2.Scale (d, rectPivot);
+			}
+		}
+
+		public Rect rect {
+			get {
+				Vector2 size = Size ();
+				return new Rect (-rectPivot.x * size.x, -rectPivot.y * size.y, size.x, size.y);
+			}
+		}
+
+		Vector2 Size () {
+			RectTransform p = parentTransform as RectTransform;
+			if (p == null) return new Vector2 (Screen.width, Screen.height);
+			Vector2 ps = p.Size ();
+			return new Vector2 (ps.x * (rectAnchorMax.x - rectAnchorMin.x) + rectSizeDelta.x, ps.y * (rectAnchorMax.y - rectAnchorMin.y) + rectSizeDelta.y);
+		}
+
+		Vector2 AnchorReference () {
+			RectTransform p = parentTransform as RectTransform;
+			if (p == null) return Vector2.zero;
+			Rect r = p.rect;
+			float ax = rectAnchorMin.x + (rectAnchorMax.x - rectAnchorMin.x) * rectPivot.x;
+			float ay = rectAnchorMin.y + (rectAnchorMax.y - rectAnchorMin.y) * rectPivot.y;
+			return new Vector2 (r.x + r.width * ax, r.y + r.height * ay);
+		}
+
+		public void SetSizeWithCurrentAnchors (RectTransform.Axis axis, float size) {
+			RectTransform p = parentTransform as RectTransform;
+			Vector2 ps = p == null ? new Vector2 (Screen.width, Screen.height) : p.Size ();
+			int i = (int)axis;
+			Vector2 d = rectSizeDelta;
+			d[i] = size - ps[i] * (rectAnchorMax[i] - rectAnchorMin[i]);
+			rectSizeDelta = d;
+		}
+
+		public void GetWorldCorners (Vector3[] corners) {
+			Rect r = rect;
+			corners[0] = TransformPoint (new Vector3 (r.xMin, r.yMin, 0f));
+			corners[1] = TransformPoint (new Vector3 (r.xMin, r.yMax, 0f));
+			corners[2] = TransformPoint (new Vector3 (r.xMax, r.yMax, 0f));
+			corners[3] = TransformPoint (new Vector3 (r.xMax, r.yMin, 0f));
+		}
+
+		public enum Axis {
+			Horizontal,
+			Vertical
+		}
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for Unity's SceneManager (UnityEngine.SceneManagement): scene loading handed to Engine.
+namespace UnityEngine.SceneManagement {
+	public static class SceneManager {
+		public static void LoadScene (int sceneBuildIndex) {
+			Engine.LoadScene (sceneBuildIndex);
+		}
+
+		public static void LoadScene (string sceneName) {
+			Engine.LoadScene (sceneName);
+		}
+
+		public static AsyncOperation LoadSceneAsync (int sceneBuildIndex) {
+			return Application.LoadLevelAsync (sceneBuildIndex);
+		}
+	}
+}

@@ -1,0 +1,52 @@
+// Stand-in for Unity's Time (UnityEngine): a fixed 1/60 s per frame of game and real time.
+namespace UnityEngine {
+	public static class Time {
+		public const float FrameLength = 1f / 60f;
+		static int frames;
+		static float levelLoadTime;
+
+		public static float deltaTime {
+			get { return FrameLength * timeScale; }
+		}
+
+		public static float unscaledDeltaTime {
+			get { return FrameLength; }
+		}
+
+		public static float time {
+			get { return frames * FrameLength; }
+		}
+
+		public static float unscaledTime {
+			get { return frames * FrameLength; }
+		}
+
+		public static float realtimeSinceStartup {
+			get { return frames * FrameLength; }
+		}
+
+		public static float timeSinceLevelLoad {
+			get { return time - levelLoadTime; }
+		}
+
+		public static int frameCount {
+			get { return Engine.frameCount; }
+		}
+
+		public static float timeScale { get; set; } = 1f;
+
+		internal static void Advance () {
+			frames++;
+		}
+
+		internal static void LevelLoaded () {
+			levelLoadTime = time;
+		}
+
+		internal static void Reset () {
+			frames = 0;
+			levelLoadTime = 0f;
+			timeScale = 1f;
+		}
+	}
+}

@@ -1,0 +1,123 @@
+// Stand-in for Unity's WWW and WWWForm (UnityEngine): file:// addresses are read; there is no network.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine {
+	public class WWW : IDisposable {
+		readonly string address;
+		byte[] data;
+		string failure;
+
+		public WWW (string url) {
+			address = url;
+			Fetch ();
+		}
+
+		public WWW (string url, WWWForm form) {
+			address = url;
+			Fetch ();
+		}
+
+		public WWW (string url, byte[] postData) {
+			address = url;
+			Fetch ();
+		}
+
+		void Fetch () {
+			if (address == null || !address.StartsWith ("file://", StringComparison.OrdinalIgnoreCase)) {
+				failure = "Couldn't resolve host name";
+				return;
+			}
+			string path = Uri.UnescapeDataString (address.Substring ("file://".Length));
+			while (path.StartsWith ("//")) path = path.Substring (1);
+			try {
+				data = File.ReadAllBytes (path);
+			} catch (Exception) {
+				failure = "Couldn't open file " + path;
+			}
+		}
+
+		public string url {
+			get { return address; }
+		}
+
+		public bool isDone {
+			get { return true; }
+		}
+
+		public float progress {
+			get { return 1f; }
+		}
+
+		public string error {
+			get { return failure; }
+		}
+
+		public byte[] bytes {
+			get { return data ?? new byte[0]; }
+		}
+
+		public string text {
+			get { return data == null ? "" : Encoding.UTF8.GetString (data); }
+		}
+
+		public Texture2D texture {
+			get {
+				Texture2D t = new Texture2D (2, 2);
+				LoadImageIntoTexture (t);
+				return t;
+			}
+		}
+
+		public void LoadImageIntoTexture (Texture2D tex) {
+			if (data == null || !tex.LoadImage (data)) {
+				tex.Resize (8, 8);
+				Color[] pink = new Color[64];
+				for (int i = 0; i < pink.Length; i++) pink[i] = new Color (1f, 0f, 1f, 1f);
+				tex.SetPixels (pink);
+			}
+		}
+
+		public void Dispose () {
+		}
+	}
+
+	public sealed class WWWForm {
+		readonly List<KeyValuePair<string, object>> fields = new List<KeyValuePair<string, object>> ();
+
+		public void AddField (string fieldName, string value) {
+			fields.Add (new KeyValuePair<string, object> (fieldName, value));
+		}
+
+		public void AddField (string fieldName, int i) {
+			AddField (fieldName, i.ToString ());
+		}
+
+		public void AddBinaryData (string fieldName, byte[] contents) {
+			fields.Add (new KeyValuePair<string, object> (fieldName, contents));
+		}
+
+		public void AddBinaryData (string fieldName, byte[] contents, string fileName) {
+			AddBinaryData (fieldName, contents);
+		}
+
+		public void AddBinaryData (string fieldName, byte[] contents, string fileName, string mimeType) {
+			AddBinaryData (fieldName, contents);
+		}
+
+		public Dictionary<string, string> headers {
+			get { return new Dictionary<string, string> { { "Content-Type", "multipart/form-data" } }; }
+		}
+
+		public byte[] data {
+			get {
+				StringBuilder sb = new StringBuilder ();
+				foreach (KeyValuePair<string, object> f in fields)
+					sb.Append (f.Key).Append ('=').Append (f.Value is string ? (string)f.Value : "<" + ((byte[])f.Value).Length + " bytes>").Append ('\n');
+				return Encoding.UTF8.GetBytes (sb.ToString ());
+			}
+		}
+	}
+}
