@@ -1,0 +1,14 @@
+// Stand-in for the Facebook SDK's HttpMethod and callback delegate types.
+namespace Facebook {
+	public enum HttpMethod {
+		GET,
+		POST,
+		DELETE
+	}
+
+	public delegate void InitDelegate ();
+
+	public delegate void HideUnityDelegate (bool isUnityShown);
+
+	public delegate void FacebookDelegate (FBResult result);
+}
