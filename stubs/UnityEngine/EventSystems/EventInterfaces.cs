@@ -1,0 +1,25 @@
+// Stand-in for Unity's event handler interfaces (UnityEngine.EventSystems): what a component implements to get pointer events.
+namespace UnityEngine.EventSystems {
+	public interface IEventSystemHandler {
+	}
+
+	public interface IPointerDownHandler : IEventSystemHandler {
+		void OnPointerDown (PointerEventData eventData);
+	}
+
+	public interface IPointerUpHandler : IEventSystemHandler {
+		void OnPointerUp (PointerEventData eventData);
+	}
+
+	public interface IBeginDragHandler : IEventSystemHandler {
+		void OnBeginDrag (PointerEventData eventData);
+	}
+
+	public interface IDragHandler : IEventSystemHandler {
+		void OnDrag (PointerEventData eventData);
+	}
+
+	public interface IEndDragHandler : IEventSystemHandler {
+		void OnEndDrag (PointerEventData eventData);
+	}
+}
