@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Menu : MonoBehaviour {
+
+	public bool IsOpen {
+		get { return GetComponent<Animator> ().GetBool ("IsOpen"); }
+		set { GetComponent<Animator> ().SetBool ("IsOpen", value); }
+	}
+}

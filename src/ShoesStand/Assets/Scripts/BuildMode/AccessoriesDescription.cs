@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AccessoriesDescription : MonoBehaviour {
+
+	public int idOfAccessoires;
+	public string typeOfAccessories;
+}
