@@ -1,6 +1,5 @@
 // Stand-in for Unity's Animation and AnimationState (UnityEngine): play state per clip name; clips do not move anything.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -13,14 +12,7 @@ namespace UnityEngine {
 		ClampForever = 8
 	}
 
-	public enum PlayMode {
-		StopSameLayer = 0,
-		StopAll = 4
-	}
-
 	public sealed class AnimationClip : Object {
-		public float length { get; set; } = 1f;
-		public WrapMode wrapMode { get; set; }
 	}
 
 	public sealed class AnimationState {
@@ -30,19 +22,11 @@ namespace UnityEngine {
 		public float length { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
 		public bool enabled { get; set; }
-		public float weight { get; set; }
-		public AnimationClip clip { get; set; }
-
-		public float time {
-			get { return normalizedTime * length; }
-			set { normalizedTime = length > 0f ? value / length : 0f; }
-		}
 	}
 
-	public sealed class Animation : Behaviour, IEnumerable {
-		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
+	public sealed class Animation : Behaviour {
+		public AnimationClip clip { get; set; }
+		public WrapMode wrapMode { get; set; }
 		[NonSerialized] Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState> ();
 
 		public AnimationState this[string name] {
@@ -54,13 +38,6 @@ namespace UnityEngine {
 				}
 				return s;
 			}
-		}
-
-		public void AddClip (AnimationClip clip, string newName) {
-			AnimationState s = this[newName];
-			s.clip = clip;
-			s.length = clip.length;
-			s.wrapMode = clip.wrapMode;
 		}
 
 		public bool isPlaying {
@@ -77,18 +54,12 @@ namespace UnityEngine {
 		}
 
 		public bool Play () {
-			return Play (clip != null ? clip.name : "Default");
+			return clip != null && Play (clip.name);
 		}
 
 		public bool Play (string animation) {
-			return Play (animation, PlayMode.StopSameLayer);
-		}
-
-		public bool Play (string animation, PlayMode mode) {
 			foreach (AnimationState other in states.Values) other.enabled = false;
-			AnimationState s = this[animation];
-			s.enabled = true;
-			s.weight = 1f;
+			this[animation].enabled = true;
 			return true;
 		}
 
@@ -107,10 +78,6 @@ namespace UnityEngine {
 		}
 
 		public void Sample () {
-		}
-
-		public IEnumerator GetEnumerator () {
-			return new List<AnimationState> (states.Values).GetEnumerator ();
 		}
 	}
 }

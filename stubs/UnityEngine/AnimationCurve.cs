@@ -35,19 +35,6 @@ namespace UnityEngine {
 		public AnimationCurve () {
 		}
 
-		public int length {
-			get { return keys.Length; }
-		}
-
-		public static AnimationCurve Linear (float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			float t = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve (new Keyframe (timeStart, valueStart, 0f, t), new Keyframe (timeEnd, valueEnd, t, 0f));
-		}
-
-		public static AnimationCurve EaseInOut (float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			return new AnimationCurve (new Keyframe (timeStart, valueStart, 0f, 0f), new Keyframe (timeEnd, valueEnd, 0f, 0f));
-		}
-
 		public float Evaluate (float time) {
 			if (keys.Length == 0) return 0f;
 			if (time <= keys[0].time) return keys[0].value;

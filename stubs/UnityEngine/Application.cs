@@ -3,17 +3,6 @@ using System;
 using System.IO;
 
 namespace UnityEngine {
-	public enum RuntimePlatform {
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16
-	}
-
 	public static class Application {
 		public static string persistentDataPath {
 			get {
@@ -31,18 +20,6 @@ namespace UnityEngine {
 
 		public static int targetFrameRate { get; set; } = -1;
 
-		public static RuntimePlatform platform {
-			get { return RuntimePlatform.LinuxPlayer; }
-		}
-
-		public static bool isEditor {
-			get { return false; }
-		}
-
-		public static bool isPlaying {
-			get { return true; }
-		}
-
 		public static int loadedLevel {
 			get { return Engine.loadedLevel; }
 		}
@@ -59,20 +36,8 @@ namespace UnityEngine {
 			return Engine.LoadSceneAsync (levelName);
 		}
 
-		public static void LoadLevel (int index) {
-			Engine.LoadScene (index);
-		}
-
-		public static void LoadLevel (string name) {
-			Engine.LoadScene (name);
-		}
-
 		public static void OpenURL (string url) {
 			Console.Out.WriteLine ("OpenURL: " + url);
-		}
-
-		public static void Quit () {
-			Engine.Quit ();
 		}
 	}
 
@@ -93,8 +58,6 @@ namespace UnityEngine {
 		}
 
 		public bool allowSceneActivation { get; set; } = true;
-
-		public int priority { get; set; }
 
 		internal void Complete () {
 			done = true;

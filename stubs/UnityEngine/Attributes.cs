@@ -36,28 +36,4 @@ namespace UnityEngine {
 			this.header = header;
 		}
 	}
-
-	[AttributeUsage (AttributeTargets.Field)]
-	public class TooltipAttribute : Attribute {
-		public readonly string tooltip;
-
-		public TooltipAttribute (string tooltip) {
-			this.tooltip = tooltip;
-		}
-	}
-
-	[AttributeUsage (AttributeTargets.Field)]
-	public class RangeAttribute : Attribute {
-		public readonly float min;
-		public readonly float max;
-
-		public RangeAttribute (float min, float max) {
-			this.min = min;
-			this.max = max;
-		}
-	}
-
-	[AttributeUsage (AttributeTargets.Field)]
-	public class HideInInspector : Attribute {
-	}
 }

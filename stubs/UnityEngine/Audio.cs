@@ -9,10 +9,6 @@ namespace UnityEngine {
 
 		public AudioClip clip { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public float volume { get; set; } = 1f;
-
 		public bool isPlaying {
 			get { return playing; }
 		}
@@ -23,13 +19,6 @@ namespace UnityEngine {
 
 		public void Stop () {
 			playing = false;
-		}
-
-		public void Pause () {
-			playing = false;
-		}
-
-		public void PlayOneShot (AudioClip clip) {
 		}
 	}
 
@@ -46,9 +35,6 @@ namespace UnityEngine {
 
 		public void Stop () {
 			playing = false;
-		}
-
-		public void Clear () {
 		}
 	}
 }

@@ -12,29 +12,10 @@ namespace UnityEngine {
 	public class Camera : Behaviour {
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public DepthTextureMode depthTextureMode { get; set; }
 
 		public float aspect {
 			get { return (float)Screen.width / Screen.height; }
-		}
-
-		public int pixelWidth {
-			get { return Screen.width; }
-		}
-
-		public int pixelHeight {
-			get { return Screen.height; }
-		}
-
-		public static Camera main {
-			get {
-				foreach (Component c in Engine.ActiveComponents ()) {
-					Camera cam = c as Camera;
-					if (cam != null && cam.enabled && cam.gameObject.CompareTag ("MainCamera")) return cam;
-				}
-				return null;
-			}
 		}
 
 		float TanHalf {
@@ -56,12 +37,6 @@ namespace UnityEngine {
 			float x = local.x / (local.z * TanHalf * aspect);
 			float y = local.y / (local.z * TanHalf);
 			return new Vector3 ((x + 1f) * 0.5f * Screen.width, (y + 1f) * 0.5f * Screen.height, local.z);
-		}
-
-		public Vector3 ScreenToWorldPoint (Vector3 position) {
-			float x = (2f * position.x / Screen.width - 1f) * TanHalf * aspect;
-			float y = (2f * position.y / Screen.height - 1f) * TanHalf;
-			return transform.position + transform.rotation * new Vector3 (x * position.z, y * position.z, position.z);
 		}
 	}
 }

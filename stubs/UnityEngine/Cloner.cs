@@ -58,7 +58,7 @@ namespace UnityEngine {
 			foreach (Transform child in source.transform.children) {
 				if (child.destroyed) continue;
 				GameObject cg = CopyTree (child.gameObject, map);
-				Engine.RootList ().Remove (cg.transform);
+				Engine.Remove (Engine.RootList (), cg.transform);
 				cg.transform.parentTransform = copy.transform;
 				copy.transform.children.Add (cg.transform);
 			}

@@ -16,10 +16,6 @@ namespace UnityEngine {
 			Log (message);
 		}
 
-		public static void LogFormat (string format, params object[] args) {
-			Log (string.Format (format, args));
-		}
-
 		public static void LogWarning (object message) {
 			Console.Out.WriteLine (Text (message));
 		}
@@ -36,10 +32,6 @@ namespace UnityEngine {
 			LogError (message);
 		}
 
-		public static void LogErrorFormat (string format, params object[] args) {
-			LogError (string.Format (format, args));
-		}
-
 		public static void LogException (Exception exception) {
 			if (exception == null) return;
 			Console.Error.WriteLine (exception.GetType ().Name + ": " + exception.Message);
@@ -47,7 +39,8 @@ namespace UnityEngine {
 			if (string.IsNullOrEmpty (trace)) return;
 			foreach (string raw in trace.Split ('\n')) {
 				string line = raw.Trim ();
-				if (line.Length == 0) continue;
+				if (line.Length == 0 || line.StartsWith ("at System.Reflection.") || line.StartsWith ("at InvokeStub_") || line.StartsWith ("at System.RuntimeMethodHandle.")) continue;
+				if (line.StartsWith ("---")) continue;
 				Console.Error.WriteLine (UnityFrame (line));
 			}
 		}
@@ -67,18 +60,6 @@ namespace UnityEngine {
 			int src = file.LastIndexOf ("/src/");
 			if (src >= 0) file = file.Substring (src + 5);
 			return method + " (at " + file + ":" + m.Groups[3].Value + ")";
-		}
-
-		public static void DrawLine (Vector3 start, Vector3 end) {
-		}
-
-		public static void DrawRay (Vector3 start, Vector3 dir) {
-		}
-
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color) {
-		}
-
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color, float duration) {
 		}
 	}
 }

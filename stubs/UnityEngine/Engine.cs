@@ -79,7 +79,6 @@ namespace UnityEngine {
 			}
 			loadedLevel = index;
 			loadedLevelName = scene.name;
-			Time.LevelLoaded ();
 			foreach (Transform root in roots.ToArray ()) Activated (root.gameObject);
 			foreach (MonoBehaviour mb in ActiveBehaviours ())
 				if (!mb.destroyed) Messages.Send (mb, "OnLevelWasLoaded", index);
@@ -154,11 +153,6 @@ namespace UnityEngine {
 			PlayerPrefs.Save ();
 		}
 
-		internal static void SendToAll (string message, params object[] args) {
-			foreach (MonoBehaviour mb in ActiveBehaviours ())
-				if (!mb.destroyed) Messages.Send (mb, message, args);
-		}
-
 		// Hierarchy bookkeeping
 
 		internal static IEnumerable<Transform> Roots () {
@@ -169,10 +163,6 @@ namespace UnityEngine {
 			return roots;
 		}
 
-		internal static int RootIndex (Transform t) {
-			return roots.IndexOf (t);
-		}
-
 		internal static void AttachTransform (GameObject go, Transform t) {
 			t.owner = go;
 			go.components.Insert (0, t);
@@ -180,16 +170,28 @@ namespace UnityEngine {
 		}
 
 		internal static void Reparent (Transform t, Transform newParent) {
-			if (t.parentTransform == newParent && (newParent != null || roots.Contains (t))) return;
+			if (ReferenceEquals (t.parentTransform, newParent) && (newParent != null || IndexOf (roots, t) >= 0)) return;
 			bool wasActive = t.gameObject.activeInHierarchy;
-			if (t.parentTransform != null) t.parentTransform.children.Remove (t);
-			else roots.Remove (t);
+			Detach (t);
 			t.parentTransform = newParent;
 			if (newParent != null) newParent.children.Add (t);
 			else roots.Add (t);
 			bool isActive = t.gameObject.activeInHierarchy;
 			if (wasActive && !isActive) Deactivated (t.gameObject);
 			if (!wasActive && isActive) Activated (t.gameObject);
+		}
+
+		internal static int IndexOf<T> (List<T> list, T item) where T : class {
+			return list.FindIndex (x => ReferenceEquals (x, item));
+		}
+
+		internal static void Remove<T> (List<T> list, T item) where T : class {
+			int i = IndexOf (list, item);
+			if (i >= 0) list.RemoveAt (i);
+		}
+
+		static void Detach (Transform t) {
+			Remove (t.parentTransform != null ? t.parentTransform.children : roots, t);
 		}
 
 		internal static List<GameObject> AllGameObjects () {
@@ -261,7 +263,7 @@ namespace UnityEngine {
 			t.localPosition = old.localPosition;
 			foreach (Transform c in t.children) c.parentTransform = t;
 			List<Transform> siblings = old.parentTransform != null ? old.parentTransform.children : roots;
-			int i = siblings.IndexOf (old);
+			int i = IndexOf (siblings, old);
 			if (i >= 0) siblings[i] = t;
 			go.components[0] = t;
 			old.destroyed = true;
@@ -322,7 +324,6 @@ namespace UnityEngine {
 		// Destruction
 
 		internal static void ScheduleDestroy (Object obj, float delay) {
-			obj.destroyPending = true;
 			pendingDestroys.Add (new PendingDestroy { target = obj, time = Time.time + delay });
 		}
 
@@ -356,7 +357,7 @@ namespace UnityEngine {
 					if (mb.awoken) Messages.Send (mb, "OnDestroy");
 				}
 				c.destroyed = true;
-				if (c.owner != null) c.owner.components.Remove (c);
+				if (c.owner != null) Remove (c.owner.components, c);
 				return;
 			}
 			obj.destroyed = true;
@@ -381,9 +382,7 @@ namespace UnityEngine {
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb != null && mb.awoken && !mb.destroyed) Messages.Send (mb, "OnDestroy");
 				}
-			Transform t = go.transform;
-			if (t.parentTransform != null) t.parentTransform.children.Remove (t);
-			else roots.Remove (t);
+			Detach (go.transform);
 			foreach (GameObject g in list) MarkDestroyed (g);
 		}
 
@@ -395,10 +394,6 @@ namespace UnityEngine {
 				if (mb != null) Coroutines.StopAll (mb);
 			}
 			foreach (Transform c in go.transform.children) MarkDestroyed (c.gameObject);
-		}
-
-		internal static bool IsLoading {
-			get { return loading; }
 		}
 	}
 

@@ -177,22 +177,5 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag (string tag) {
-			foreach (GameObject go in Engine.AllGameObjects ())
-				if (go.objectTag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-
-		public static GameObject FindGameObjectWithTag (string tag) {
-			return FindWithTag (tag);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag (string tag) {
-			List<GameObject> found = new List<GameObject> ();
-			foreach (GameObject go in Engine.AllGameObjects ())
-				if (go.objectTag == tag && go.activeInHierarchy) found.Add (go);
-			return found.ToArray ();
-		}
 	}
 }

@@ -90,8 +90,6 @@ namespace UnityEngine {
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public int triangleIndex { get; internal set; }
-		public Vector3 barycentricCoordinate { get; set; }
-
 		public Collider collider {
 			get { return hitCollider; }
 		}
@@ -113,7 +111,6 @@ namespace UnityEngine {
 
 		public Vector3 center { get { return boundsCenter; } set { boundsCenter = value; } }
 		public Vector3 size { get { return boundsExtents * 2f; } set { boundsExtents = value * 0.5f; } }
-		public Vector3 extents { get { return boundsExtents; } set { boundsExtents = value; } }
 		public Vector3 min { get { return boundsCenter - boundsExtents; } }
 		public Vector3 max { get { return boundsCenter + boundsExtents; } }
 

@@ -8,10 +8,6 @@ namespace UnityEngine {
 
 		public static bool multiTouchEnabled { get; set; } = true;
 
-		public static int touchCount {
-			get { return 0; }
-		}
-
 		public static Vector3 mousePosition {
 			get { return pointer; }
 		}

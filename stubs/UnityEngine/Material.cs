@@ -43,19 +43,9 @@ namespace UnityEngine {
 			set { SetColor ("_Color", value); }
 		}
 
-		public Texture mainTexture {
-			get { return GetTexture ("_MainTex"); }
-			set { SetTexture ("_MainTex", value); }
-		}
-
 		public Vector2 mainTextureScale {
 			get { return GetTextureScale ("_MainTex"); }
 			set { SetTextureScale ("_MainTex", value); }
-		}
-
-		public Vector2 mainTextureOffset {
-			get { return GetTextureOffset ("_MainTex"); }
-			set { SetTextureOffset ("_MainTex", value); }
 		}
 
 		public bool HasProperty (string propertyName) {
@@ -110,16 +100,6 @@ namespace UnityEngine {
 			Vector4 st = Get (propertyName + "_ST", new Vector4 (1f, 1f, 0f, 0f));
 			properties[propertyName + "_ST"] = new Vector4 (scale.x, scale.y, st.z, st.w);
 		}
-
-		public Vector2 GetTextureOffset (string propertyName) {
-			Vector4 st = Get (propertyName + "_ST", new Vector4 (1f, 1f, 0f, 0f));
-			return new Vector2 (st.z, st.w);
-		}
-
-		public void SetTextureOffset (string propertyName, Vector2 offset) {
-			Vector4 st = Get (propertyName + "_ST", new Vector4 (1f, 1f, 0f, 0f));
-			properties[propertyName + "_ST"] = new Vector4 (st.x, st.y, offset.x, offset.y);
-		}
 	}
 
 	public sealed class ProceduralMaterial : Material {
@@ -129,41 +109,12 @@ namespace UnityEngine {
 			this.name = name;
 		}
 
-		public bool isProcessing {
-			get { return false; }
-		}
-
 		public bool HasProceduralProperty (string inputName) {
 			return procedural.ContainsKey (inputName);
 		}
 
 		public void SetProceduralColor (string inputName, Color value) {
 			procedural[inputName] = value;
-		}
-
-		public Color GetProceduralColor (string inputName) {
-			object v;
-			return procedural.TryGetValue (inputName, out v) && v is Color ? (Color)v : new Color (0f, 0f, 0f, 0f);
-		}
-
-		public void SetProceduralFloat (string inputName, float value) {
-			procedural[inputName] = value;
-		}
-
-		public float GetProceduralFloat (string inputName) {
-			object v;
-			return procedural.TryGetValue (inputName, out v) && v is float ? (float)v : 0f;
-		}
-
-		public void SetProceduralBoolean (string inputName, bool value) {
-			procedural[inputName] = value;
-		}
-
-		public void SetProceduralTexture (string inputName, Texture2D value) {
-			procedural[inputName] = value;
-		}
-
-		public void RebuildTextures () {
 		}
 
 		public void RebuildTexturesImmediately () {

@@ -18,20 +18,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public Vector3[] normals {
-			get { return (Vector3[])meshNormals.Clone (); }
-			set { meshNormals = value == null ? new Vector3[0] : (Vector3[])value.Clone (); }
-		}
-
-		public Vector2[] uv {
-			get { return (Vector2[])meshUV.Clone (); }
-			set { meshUV = value == null ? new Vector2[0] : (Vector2[])value.Clone (); }
-		}
-
-		public int vertexCount {
-			get { return meshVertices.Length; }
-		}
-
 		public int subMeshCount {
 			get { return submeshes.Count; }
 			set {
@@ -62,10 +48,6 @@ namespace UnityEngine {
 			submeshes[submesh] = triangles == null ? new int[0] : (int[])triangles.Clone ();
 		}
 
-		public void SetTriangles (List<int> triangles, int submesh) {
-			SetTriangles (triangles.ToArray (), submesh);
-		}
-
 		public Bounds bounds {
 			get { return meshBounds; }
 			set { meshBounds = value; }
@@ -79,20 +61,6 @@ namespace UnityEngine {
 			Bounds b = new Bounds (meshVertices[0], Vector3.zero);
 			foreach (Vector3 v in meshVertices) b.Encapsulate (v);
 			meshBounds = b;
-		}
-
-		public void RecalculateNormals () {
-			Vector3[] n = new Vector3[meshVertices.Length];
-			int[] t = triangles;
-			for (int i = 0; i + 2 < t.Length; i += 3) {
-				Vector3 a = meshVertices[t[i]], b = meshVertices[t[i + 1]], c = meshVertices[t[i + 2]];
-				Vector3 face = Vector3.Cross (b - a, c - a);
-				n[t[i]] += face;
-				n[t[i + 1]] += face;
-				n[t[i + 2]] += face;
-			}
-			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-			meshNormals = n;
 		}
 
 		public void Clear () {

@@ -10,8 +10,6 @@ namespace UnityEngine {
 		[NonSerialized] internal bool enableSent;
 		[NonSerialized] internal bool started;
 
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine (IEnumerator routine) {
 			if (routine == null) return null;
 			if (!CanRunCoroutine ()) return null;
@@ -41,10 +39,6 @@ namespace UnityEngine {
 			return Coroutines.Start (this, routine, methodName);
 		}
 
-		public Coroutine StartCoroutine_Auto (IEnumerator routine) {
-			return StartCoroutine (routine);
-		}
-
 		bool CanRunCoroutine () {
 			if (destroyed || owner == null) return false;
 			if (!owner.activeInHierarchy) {
@@ -64,14 +58,6 @@ namespace UnityEngine {
 
 		public void StopCoroutine (Coroutine routine) {
 			Coroutines.Stop (routine);
-		}
-
-		public void StopAllCoroutines () {
-			Coroutines.StopAll (this);
-		}
-
-		public static void print (object message) {
-			Debug.Log (message);
 		}
 	}
 }

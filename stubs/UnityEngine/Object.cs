@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public class Object {
 		[NonSerialized] internal bool destroyed;
-		[NonSerialized] internal bool destroyPending;
 		[NonSerialized] internal bool dontDestroyOnLoad;
 		[NonSerialized] string objectName = "";
 		[NonSerialized] readonly int instanceId = ++lastId;
@@ -14,10 +13,6 @@ namespace UnityEngine {
 		public virtual string name {
 			get { return objectName; }
 			set { objectName = value; }
-		}
-
-		public int GetInstanceID () {
-			return instanceId;
 		}
 
 		public override string ToString () {

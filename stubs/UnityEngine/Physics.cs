@@ -10,8 +10,6 @@ namespace UnityEngine {
 			set { colliderEnabled = value; }
 		}
 
-		public bool isTrigger { get; set; }
-
 		internal virtual bool RaycastLocal (Ray ray, float maxDistance, ref RaycastHit hit) {
 			return false;
 		}
@@ -29,8 +27,6 @@ namespace UnityEngine {
 			get { return colliderMesh; }
 			set { colliderMesh = value; }
 		}
-
-		public bool convex { get; set; }
 
 		internal override void StandInAdded () {
 			MeshFilter filter = GetComponent<MeshFilter> ();
@@ -58,7 +54,6 @@ namespace UnityEngine {
 				hit.point = ray.GetPoint (d);
 				hit.normal = normal;
 				hit.triangleIndex = i / 3;
-				hit.barycentricCoordinate = new Vector3 (1f - u - w, u, w);
 			}
 			return found;
 		}
@@ -66,9 +61,6 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public const int DefaultRaycastLayers = ~4;
-		public const int AllLayers = ~0;
-		public const int IgnoreRaycastLayer = 4;
-
 		public static bool Raycast (Ray ray) {
 			RaycastHit hit;
 			return Raycast (ray, out hit, Mathf.Infinity, DefaultRaycastLayers);

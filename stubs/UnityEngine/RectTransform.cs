@@ -46,17 +46,6 @@ namespace UnityEngine {
 			set { rectAnchoredPosition = value; }
 		}
 
-		public Vector3 anchoredPosition3D {
-			get {
-				Vector2 p = anchoredPosition;
-				return new Vector3 (p.x, p.y, localPos.z);
-			}
-			set {
-				anchoredPosition = new Vector2 (value.x, value.y);
-				localPos.z = value.z;
-			}
-		}
-
 		public Vector2 offsetMin {
 			get { return anchoredPosition - Vector2.Scale (rectSizeDelta, rectPivot); }
 			set {
@@ -98,26 +87,12 @@ namespace UnityEngine {
 			return new Vector2 (r.x + r.width * ax, r.y + r.height * ay);
 		}
 
-		public void SetSizeWithCurrentAnchors (RectTransform.Axis axis, float size) {
-			RectTransform p = parentTransform as RectTransform;
-			Vector2 ps = p == null ? new Vector2 (Screen.width, Screen.height) : p.Size ();
-			int i = (int)axis;
-			Vector2 d = rectSizeDelta;
-			d[i] = size - ps[i] * (rectAnchorMax[i] - rectAnchorMin[i]);
-			rectSizeDelta = d;
-		}
-
 		public void GetWorldCorners (Vector3[] corners) {
 			Rect r = rect;
 			corners[0] = TransformPoint (new Vector3 (r.xMin, r.yMin, 0f));
 			corners[1] = TransformPoint (new Vector3 (r.xMin, r.yMax, 0f));
 			corners[2] = TransformPoint (new Vector3 (r.xMax, r.yMax, 0f));
 			corners[3] = TransformPoint (new Vector3 (r.xMax, r.yMin, 0f));
-		}
-
-		public enum Axis {
-			Horizontal,
-			Vertical
 		}
 	}
 }

@@ -13,10 +13,6 @@ namespace UnityEngine {
 			set { rendererEnabled = value; }
 		}
 
-		public bool isVisible {
-			get { return rendererEnabled && gameObject.activeInHierarchy; }
-		}
-
 		public Material sharedMaterial {
 			get { return slots.Length > 0 ? slots[0] : null; }
 			set {

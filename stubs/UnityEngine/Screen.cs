@@ -1,14 +1,5 @@
 // Stand-in for Unity's Screen, SystemInfo and QualitySettings (UnityEngine): a 1280 x 720 screen at 160 dpi.
 namespace UnityEngine {
-	public enum ScreenOrientation {
-		Unknown,
-		Portrait,
-		PortraitUpsideDown,
-		LandscapeLeft,
-		LandscapeRight,
-		AutoRotation
-	}
-
 	public static class Screen {
 		public static int width {
 			get { return 1280; }
@@ -21,23 +12,11 @@ namespace UnityEngine {
 		public static float dpi {
 			get { return 160f; }
 		}
-
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-
-		public static int sleepTimeout { get; set; }
 	}
 
 	public static class SystemInfo {
 		public static int systemMemorySize {
 			get { return 4096; }
-		}
-
-		public static string deviceUniqueIdentifier {
-			get { return "shoestudio-device"; }
-		}
-
-		public static string deviceModel {
-			get { return "ShoeStudio host"; }
 		}
 	}
 

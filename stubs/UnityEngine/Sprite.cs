@@ -14,16 +14,8 @@ namespace UnityEngine {
 			get { return spriteRect; }
 		}
 
-		public Rect textureRect {
-			get { return spriteRect; }
-		}
-
 		public Vector2 pivot {
 			get { return new Vector2 (spritePivot.x * spriteRect.width, spritePivot.y * spriteRect.height); }
-		}
-
-		public float pixelsPerUnit {
-			get { return spritePixelsPerUnit; }
 		}
 
 		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) {

@@ -13,22 +13,9 @@ namespace UnityEngine {
 		BGRA32 = 14
 	}
 
-	public enum FilterMode {
-		Point,
-		Bilinear,
-		Trilinear
-	}
-
-	public enum TextureWrapMode {
-		Repeat,
-		Clamp
-	}
-
 	public class Texture : Object {
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	public class Texture2D : Texture {
@@ -79,16 +66,6 @@ namespace UnityEngine {
 			pixels[y * w + x] = color;
 		}
 
-		public Color GetPixelBilinear (float u, float v) {
-			if (w == 0 || h == 0) return Color.clear;
-			float x = u * w - 0.5f, y = v * h - 0.5f;
-			int x0 = (int)Math.Floor (x), y0 = (int)Math.Floor (y);
-			float fx = x - x0, fy = y - y0;
-			Color a = Color.Lerp (GetPixel (x0, y0), GetPixel (x0 + 1, y0), fx);
-			Color b = Color.Lerp (GetPixel (x0, y0 + 1), GetPixel (x0 + 1, y0 + 1), fx);
-			return Color.Lerp (a, b, fy);
-		}
-
 		public Color[] GetPixels () {
 			return (Color[])pixels.Clone ();
 		}
@@ -108,16 +85,6 @@ namespace UnityEngine {
 		public void SetPixels (int x, int y, int blockWidth, int blockHeight, Color[] colors) {
 			for (int j = 0; j < blockHeight; j++)
 				for (int i = 0; i < blockWidth; i++) SetPixel (x + i, y + j, colors[j * blockWidth + i]);
-		}
-
-		public Color32[] GetPixels32 () {
-			Color32[] result = new Color32[pixels.Length];
-			for (int i = 0; i < pixels.Length; i++) result[i] = pixels[i];
-			return result;
-		}
-
-		public void SetPixels32 (Color32[] colors) {
-			for (int i = 0; i < pixels.Length && i < colors.Length; i++) pixels[i] = colors[i];
 		}
 
 		public bool Resize (int width, int height) {

@@ -3,30 +3,16 @@ namespace UnityEngine {
 	public static class Time {
 		public const float FrameLength = 1f / 60f;
 		static int frames;
-		static float levelLoadTime;
-
 		public static float deltaTime {
 			get { return FrameLength * timeScale; }
-		}
-
-		public static float unscaledDeltaTime {
-			get { return FrameLength; }
 		}
 
 		public static float time {
 			get { return frames * FrameLength; }
 		}
 
-		public static float unscaledTime {
-			get { return frames * FrameLength; }
-		}
-
 		public static float realtimeSinceStartup {
 			get { return frames * FrameLength; }
-		}
-
-		public static float timeSinceLevelLoad {
-			get { return time - levelLoadTime; }
 		}
 
 		public static int frameCount {
@@ -39,13 +25,8 @@ namespace UnityEngine {
 			frames++;
 		}
 
-		internal static void LevelLoaded () {
-			levelLoadTime = time;
-		}
-
 		internal static void Reset () {
 			frames = 0;
-			levelLoadTime = 0f;
 			timeScale = 1f;
 		}
 	}

@@ -85,20 +85,12 @@ namespace UnityEngine {
 			return localToWorldMatrix.MultiplyPoint3x4 (p);
 		}
 
-		public Vector3 TransformPoint (float x, float y, float z) {
-			return TransformPoint (new Vector3 (x, y, z));
-		}
-
 		public Vector3 InverseTransformPoint (Vector3 p) {
 			return worldToLocalMatrix.MultiplyPoint3x4 (p);
 		}
 
 		public Vector3 TransformDirection (Vector3 d) {
 			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection (Vector3 d) {
-			return Quaternion.Inverse (rotation) * d;
 		}
 
 		public Vector3 TransformVector (Vector3 v) {
@@ -122,12 +114,6 @@ namespace UnityEngine {
 		public void Rotate (Vector3 axis, float angle, Space relativeTo = Space.Self) {
 			Vector3 worldAxis = relativeTo == Space.Self ? TransformDirection (axis) : axis;
 			rotation = Quaternion.AngleAxis (angle, worldAxis) * rotation;
-		}
-
-		public void RotateAround (Vector3 point, Vector3 axis, float angle) {
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 
 		public void LookAt (Transform target) {
@@ -251,28 +237,6 @@ namespace UnityEngine {
 				t = t.parentTransform;
 			}
 			return false;
-		}
-
-		public int GetSiblingIndex () {
-			return parentTransform != null ? parentTransform.children.IndexOf (this) : Engine.RootIndex (this);
-		}
-
-		public void SetSiblingIndex (int index) {
-			List<Transform> list = parentTransform != null ? parentTransform.children : Engine.RootList ();
-			list.Remove (this);
-			list.Insert (Math.Max (0, Math.Min (index, list.Count)), this);
-		}
-
-		public void SetAsFirstSibling () {
-			SetSiblingIndex (0);
-		}
-
-		public void SetAsLastSibling () {
-			SetSiblingIndex (int.MaxValue);
-		}
-
-		public void DetachChildren () {
-			foreach (Transform c in children.ToArray ()) c.SetParent (null, true);
 		}
 
 		public IEnumerator GetEnumerator () {

@@ -89,10 +89,6 @@ namespace UnityEngine {
 			return (a - b).magnitude;
 		}
 
-		public static float Magnitude (Vector3 v) {
-			return v.magnitude;
-		}
-
 		public static Vector3 Scale (Vector3 a, Vector3 b) {
 			return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z);
 		}
@@ -102,33 +98,11 @@ namespace UnityEngine {
 			return new Vector3 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 
-		public static Vector3 LerpUnclamped (Vector3 a, Vector3 b, float t) {
-			return new Vector3 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta) {
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f) return target;
-			return current + d / m * maxDistanceDelta;
-		}
-
 		public static float Angle (Vector3 from, Vector3 to) {
 			float d = (float)Math.Sqrt (from.sqrMagnitude * to.sqrMagnitude);
 			if (d < 1E-15f) return 0f;
 			float c = Mathf.Clamp (Dot (from, to) / d, -1f, 1f);
 			return (float)Math.Acos (c) * Mathf.Rad2Deg;
-		}
-
-		public static Vector3 Project (Vector3 v, Vector3 onNormal) {
-			float sq = Dot (onNormal, onNormal);
-			if (sq < Mathf.Epsilon) return zero;
-			return onNormal * Dot (v, onNormal) / sq;
-		}
-
-		public static Vector3 ClampMagnitude (Vector3 v, float maxLength) {
-			if (v.sqrMagnitude > maxLength * maxLength) return v.normalized * maxLength;
-			return v;
 		}
 
 		public static Vector3 Min (Vector3 a, Vector3 b) {

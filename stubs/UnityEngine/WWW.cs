@@ -107,10 +107,6 @@ namespace UnityEngine {
 			AddBinaryData (fieldName, contents);
 		}
 
-		public Dictionary<string, string> headers {
-			get { return new Dictionary<string, string> { { "Content-Type", "multipart/form-data" } }; }
-		}
-
 		public byte[] data {
 			get {
 				StringBuilder sb = new StringBuilder ();
