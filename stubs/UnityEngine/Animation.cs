@@ -22,6 +22,7 @@ namespace UnityEngine {
 		public float length { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
 		public bool enabled { get; set; }
+		public AnimationClip clip { get; set; }
 	}
 
 	public sealed class Animation : Behaviour {
@@ -38,6 +39,10 @@ namespace UnityEngine {
 				}
 				return s;
 			}
+		}
+
+		public void AddClip (AnimationClip clip, string newName) {
+			this[newName].clip = clip;
 		}
 
 		public bool isPlaying {

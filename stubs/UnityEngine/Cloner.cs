@@ -70,6 +70,11 @@ namespace UnityEngine {
 			return ns != null && (ns == "UnityEngine" || ns.StartsWith ("UnityEngine."));
 		}
 
+		static bool IsSystem (Type t) {
+			string ns = t.Namespace;
+			return ns != null && (ns == "System" || ns.StartsWith ("System.") || ns == "Microsoft" || ns.StartsWith ("Microsoft."));
+		}
+
 		static bool Serialized (FieldInfo f, bool standIn) {
 			if (f.IsStatic || f.IsLiteral || f.IsDefined (typeof (NonSerializedAttribute), false)) return false;
 			if (standIn) return true;
@@ -121,7 +126,7 @@ namespace UnityEngine {
 				result = copy;
 				return true;
 			}
-			if (type.IsDefined (typeof (SerializableAttribute), false)) {
+			if (type.IsDefined (typeof (SerializableAttribute), false) && !IsSystem (type)) {
 				object copy = MakeInstance (type);
 				CopyFields (value, copy, map, depth + 1);
 				result = copy;

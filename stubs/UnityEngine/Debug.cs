@@ -12,24 +12,12 @@ namespace UnityEngine {
 			Console.Out.WriteLine (Text (message));
 		}
 
-		public static void Log (object message, Object context) {
-			Log (message);
-		}
-
 		public static void LogWarning (object message) {
 			Console.Out.WriteLine (Text (message));
 		}
 
-		public static void LogWarning (object message, Object context) {
-			LogWarning (message);
-		}
-
 		public static void LogError (object message) {
 			Console.Error.WriteLine (Text (message));
-		}
-
-		public static void LogError (object message, Object context) {
-			LogError (message);
 		}
 
 		public static void LogException (Exception exception) {
@@ -45,10 +33,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static void LogException (Exception exception, Object context) {
-			LogException (exception);
-		}
-
 		static readonly Regex frame = new Regex (@"^at (.+?)(?: in (.+):line (\d+))?$");
 
 		static string UnityFrame (string line) {
@@ -57,8 +41,12 @@ namespace UnityEngine {
 			string method = m.Groups[1].Value.Replace ("(", " (");
 			if (!m.Groups[2].Success) return method;
 			string file = m.Groups[2].Value.Replace ('\\', '/');
-			int src = file.LastIndexOf ("/src/");
-			if (src >= 0) file = file.Substring (src + 5);
+			foreach (string folder in new string[] { "/src/", "/stubs/", "/example/", "/tests/" }) {
+				int at = file.LastIndexOf (folder);
+				if (at < 0) continue;
+				file = file.Substring (folder == "/src/" ? at + folder.Length : at + 1);
+				break;
+			}
 			return method + " (at " + file + ":" + m.Groups[3].Value + ")";
 		}
 	}

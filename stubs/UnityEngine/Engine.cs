@@ -1,7 +1,6 @@
 // Part of the Unity stand-in: the host's driver (not a Unity API): scenes, the frame loop, object life cycle.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
 	public static class Engine {

@@ -14,8 +14,13 @@ namespace UnityEngine {
 	}
 
 	public class Texture : Object {
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public virtual int width {
+			get { return 0; }
+		}
+
+		public virtual int height {
+			get { return 0; }
+		}
 	}
 
 	public class Texture2D : Texture {
@@ -42,12 +47,10 @@ namespace UnityEngine {
 
 		public override int width {
 			get { return w; }
-			set { throw new UnityException ("Can't set width of a Texture2D"); }
 		}
 
 		public override int height {
 			get { return h; }
-			set { throw new UnityException ("Can't set height of a Texture2D"); }
 		}
 
 		public TextureFormat format {
