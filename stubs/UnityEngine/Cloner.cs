@@ -43,7 +43,6 @@ namespace UnityEngine {
 			GameObject copy = new GameObject (source.name, true);
 			copy.selfActive = source.selfActive;
 			copy.layer = source.layer;
-			copy.tag = source.tag;
 			map[source] = copy;
 			foreach (Component c in source.components) {
 				if (c.destroyed) continue;

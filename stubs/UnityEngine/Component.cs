@@ -21,15 +21,6 @@ namespace UnityEngine {
 			set { if (owner != null) owner.name = value; else base.name = value; }
 		}
 
-		public string tag {
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
-		public bool CompareTag (string t) {
-			return owner.CompareTag (t);
-		}
-
 		public Component GetComponent (Type type) {
 			return owner.GetComponent (type);
 		}
@@ -38,32 +29,12 @@ namespace UnityEngine {
 			return owner.GetComponent<T> ();
 		}
 
-		public Component GetComponent (string type) {
-			return owner.GetComponent (type);
-		}
-
-		public Component[] GetComponents (Type type) {
-			return owner.GetComponents (type);
-		}
-
 		public T[] GetComponents<T> () {
 			return owner.GetComponents<T> ();
 		}
 
-		public Component GetComponentInChildren (Type type) {
-			return owner.GetComponentInChildren (type);
-		}
-
-		public T GetComponentInChildren<T> (bool includeInactive = false) {
-			return owner.GetComponentInChildren<T> (includeInactive);
-		}
-
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) {
 			return owner.GetComponentsInChildren<T> (includeInactive);
-		}
-
-		public T GetComponentInParent<T> () {
-			return owner.GetComponentInParent<T> ();
 		}
 	}
 

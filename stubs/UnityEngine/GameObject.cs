@@ -7,8 +7,6 @@ namespace UnityEngine {
 		[NonSerialized] internal List<Component> components = new List<Component> ();
 		[NonSerialized] internal bool selfActive = true;
 		[NonSerialized] int objectLayer;
-		[NonSerialized] string objectTag = "Untagged";
-
 		public GameObject () : this ("New Game Object") {
 		}
 
@@ -36,15 +34,6 @@ namespace UnityEngine {
 		public int layer {
 			get { return objectLayer; }
 			set { objectLayer = value; }
-		}
-
-		public string tag {
-			get { return objectTag; }
-			set { objectTag = value; }
-		}
-
-		public bool CompareTag (string t) {
-			return objectTag == t;
 		}
 
 		public bool activeSelf {
@@ -90,41 +79,11 @@ namespace UnityEngine {
 			return (T)(object)GetComponent (typeof (T));
 		}
 
-		public Component GetComponent (string type) {
-			foreach (Component c in components)
-				if (!c.destroyed && c.GetType ().Name == type) return c;
-			return null;
-		}
-
-		public Component[] GetComponents (Type type) {
-			List<Component> found = new List<Component> ();
-			foreach (Component c in components)
-				if (!c.destroyed && type.IsInstanceOfType (c)) found.Add (c);
-			return found.ToArray ();
-		}
-
 		public T[] GetComponents<T> () {
 			List<T> found = new List<T> ();
 			foreach (Component c in components)
 				if (!c.destroyed && c is T) found.Add ((T)(object)c);
 			return found.ToArray ();
-		}
-
-		public Component GetComponentInChildren (Type type, bool includeInactive = false) {
-			if (includeInactive || activeInHierarchy) {
-				Component c = GetComponent (type);
-				if (c != null) return c;
-			}
-			Transform t = transform;
-			for (int i = 0; i < t.childCount; i++) {
-				Component c = t.GetChild (i).gameObject.GetComponentInChildren (type, includeInactive);
-				if (c != null) return c;
-			}
-			return null;
-		}
-
-		public T GetComponentInChildren<T> (bool includeInactive = false) {
-			return (T)(object)GetComponentInChildren (typeof (T), includeInactive);
 		}
 
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) {
@@ -139,18 +98,6 @@ namespace UnityEngine {
 			Transform t = transform;
 			for (int i = 0; i < t.childCount; i++)
 				t.GetChild (i).gameObject.CollectInChildren (found, includeInactive);
-		}
-
-		public T GetComponentInParent<T> () {
-			Transform t = transform;
-			while (t != null) {
-				if (t.gameObject.activeInHierarchy) {
-					T c = t.gameObject.GetComponent<T> ();
-					if (c != null) return c;
-				}
-				t = t.parent;
-			}
-			return default (T);
 		}
 
 		public static GameObject Find (string name) {

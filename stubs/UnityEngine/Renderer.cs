@@ -35,14 +35,6 @@ namespace UnityEngine {
 			set { sharedMaterial = value; }
 		}
 
-		public Material[] materials {
-			get {
-				for (int i = 0; i < slots.Length; i++) slots[i] = Own (slots[i]);
-				return (Material[])slots.Clone ();
-			}
-			set { sharedMaterials = value; }
-		}
-
 		Material Own (Material m) {
 			if (m == null || owned.Contains (m)) return m;
 			Material copy = new Material (m);
