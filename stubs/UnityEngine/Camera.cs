@@ -11,7 +11,7 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
+		const float nearClipPlane = 0.3f;
 		public DepthTextureMode depthTextureMode { get; set; }
 
 		public float aspect {

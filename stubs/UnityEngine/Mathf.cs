@@ -7,19 +7,10 @@ namespace UnityEngine {
 		public const float Deg2Rad = 0.0174532924f;
 		public const float Rad2Deg = 57.29578f;
 		public static readonly float Epsilon = float.Epsilon;
-
-		public static float Sin (float f) { return (float)Math.Sin (f); }
-		public static float Cos (float f) { return (float)Math.Cos (f); }
-		public static float Tan (float f) { return (float)Math.Tan (f); }
-		public static float Asin (float f) { return (float)Math.Asin (f); }
-		public static float Acos (float f) { return (float)Math.Acos (f); }
-		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
-		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int value) { return Math.Abs (value); }
 		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
-		public static float Round (float f) { return (float)Math.Round (f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }

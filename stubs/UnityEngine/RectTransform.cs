@@ -46,24 +46,6 @@ namespace UnityEngine {
 			set { rectAnchoredPosition = value; }
 		}
 
-		public Vector2 offsetMin {
-			get { return anchoredPosition - Vector2.Scale (rectSizeDelta, rectPivot); }
-			set {
-				Vector2 d = value - offsetMin;
-				rectSizeDelta -= d;
-				anchoredPosition += Vector2.Scale (d, Vector2.one - rectPivot);
-			}
-		}
-
-		public Vector2 offsetMax {
-			get { return anchoredPosition + Vector2.Scale (rectSizeDelta, Vector2.one - rectPivot); }
-			set {
-				Vector2 d = value - offsetMax;
-				rectSizeDelta += d;
-				anchoredPosition += Vector2.Scale (d, rectPivot);
-			}
-		}
-
 		public Rect rect {
 			get {
 				Vector2 size = Size ();

@@ -53,10 +53,6 @@ namespace UnityEngine {
 			get { return h; }
 		}
 
-		public TextureFormat format {
-			get { return textureFormat; }
-		}
-
 		public Color GetPixel (int x, int y) {
 			if (w == 0 || h == 0) return Color.clear;
 			x = Math.Max (0, Math.Min (w - 1, x));

@@ -8,9 +8,5 @@ namespace UnityEngine.SceneManagement {
 		public static void LoadScene (string sceneName) {
 			Engine.LoadScene (sceneName);
 		}
-
-		public static AsyncOperation LoadSceneAsync (int sceneBuildIndex) {
-			return Application.LoadLevelAsync (sceneBuildIndex);
-		}
 	}
 }
