@@ -117,11 +117,12 @@ namespace UnityEngine {
 		}
 
 		public bool LoadImage (byte[] data) {
-			if (data == null || data.Length == 0) return false;
-			StbImageSharp.ImageResult image;
+			StbImageSharp.ImageResult image = null;
 			try {
-				image = StbImageSharp.ImageResult.FromMemory (data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+				if (data != null && data.Length > 0) image = StbImageSharp.ImageResult.FromMemory (data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
 			} catch (Exception) {
+			}
+			if (image == null) {
 				Allocate (8, 8);
 				for (int i = 0; i < pixels.Length; i++) pixels[i] = new Color (1f, 0f, 1f, 1f);
 				return false;

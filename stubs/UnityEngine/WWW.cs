@@ -15,16 +15,6 @@ namespace UnityEngine {
 			Fetch ();
 		}
 
-		public WWW (string url, WWWForm form) {
-			address = url;
-			Fetch ();
-		}
-
-		public WWW (string url, byte[] postData) {
-			address = url;
-			Fetch ();
-		}
-
 		void Fetch () {
 			if (address == null || !address.StartsWith ("file://", StringComparison.OrdinalIgnoreCase)) {
 				failure = "Couldn't resolve host name";
@@ -39,16 +29,8 @@ namespace UnityEngine {
 			}
 		}
 
-		public string url {
-			get { return address; }
-		}
-
 		public bool isDone {
 			get { return true; }
-		}
-
-		public float progress {
-			get { return 1f; }
 		}
 
 		public string error {
@@ -72,12 +54,7 @@ namespace UnityEngine {
 		}
 
 		public void LoadImageIntoTexture (Texture2D tex) {
-			if (data == null || !tex.LoadImage (data)) {
-				tex.Resize (8, 8);
-				Color[] pink = new Color[64];
-				for (int i = 0; i < pink.Length; i++) pink[i] = new Color (1f, 0f, 1f, 1f);
-				tex.SetPixels (pink);
-			}
+			tex.LoadImage (bytes);
 		}
 
 		public void Dispose () {
@@ -91,29 +68,8 @@ namespace UnityEngine {
 			fields.Add (new KeyValuePair<string, object> (fieldName, value));
 		}
 
-		public void AddField (string fieldName, int i) {
-			AddField (fieldName, i.ToString ());
-		}
-
-		public void AddBinaryData (string fieldName, byte[] contents) {
-			fields.Add (new KeyValuePair<string, object> (fieldName, contents));
-		}
-
 		public void AddBinaryData (string fieldName, byte[] contents, string fileName) {
-			AddBinaryData (fieldName, contents);
-		}
-
-		public void AddBinaryData (string fieldName, byte[] contents, string fileName, string mimeType) {
-			AddBinaryData (fieldName, contents);
-		}
-
-		public byte[] data {
-			get {
-				StringBuilder sb = new StringBuilder ();
-				foreach (KeyValuePair<string, object> f in fields)
-					sb.Append (f.Key).Append ('=').Append (f.Value is string ? (string)f.Value : "<" + ((byte[])f.Value).Length + " bytes>").Append ('\n');
-				return Encoding.UTF8.GetBytes (sb.ToString ());
-			}
+			fields.Add (new KeyValuePair<string, object> (fieldName, contents));
 		}
 	}
 }
