@@ -1,6 +1,6 @@
 // The scenes, built as Unity loads them: scene 0 "Loading" and scene 1 "MainMenu" with what shared/SCENE.md lists.
-// Canvas space is screen pixels (the canvas pivot is its bottom-left corner). The pointer reaches UI only at the
-// screen's edges (top bar, side columns); the middle and the bottom strip (the material cards) are left to the 3D scene.
+// Canvas space is screen pixels (the canvas pivot is its bottom-left corner). The controls sit at the screen's edges
+// (top bar, side columns), leaving the middle (the shoe) and the bottom strip (the material cards) to the pointer.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -20,7 +20,7 @@ public static partial class Scenes {
 
 	public static void BuildLoading () {
 		GameObject canvas = UiRoot ("LoadingCanvas");
-		Img (canvas, "Background").raycastTarget = false;
+		Img (canvas, "Background");
 		Image bar = Img (canvas, "ProgressBar");
 		Place (bar.gameObject, 340, 100, 600, 30);
 		bar.fillAmount = 0;
@@ -42,9 +42,9 @@ public static partial class Scenes {
 		menuManager.READ_FROM_PROJECT_XML = true;
 		LanguageManager lm = languageManager;
 
-		Img (canvas, "Background").raycastTarget = false;
+		Img (canvas, "Background");
 		GameObject waterMark = Ui (canvas, "WaterMark");
-		Img (waterMark, "Paspartu").raycastTarget = false;
+		Img (waterMark, "Paspartu");
 		waterMark.SetActive (false);
 
 		GameObject panel1 = Ui (Ui (canvas, "Panel"), "Panel1");
@@ -118,8 +118,8 @@ public static partial class Scenes {
 		for (int i = 0; i < heights.Length; i++) {
 			b = Btn (heels, heights[i], Left (i));
 			Call (b, modelMenager, "SetHeightOfHeels", heights[i]);
-			Call (b, modelMenager, "ResetSelection");
 			Call (b, materialMenager, "ResetMaterials");
+			Call (b, modelMenager, "ResetSelection");
 			Call (b, modelMenager, "SetRefresh", true);
 			Call (b, menuManager, "ShowMenu", parts.GetComponent<Menu> ());
 			Txt (b.gameObject, "Text", heights[i].ToUpper ());
@@ -222,7 +222,7 @@ public static partial class Scenes {
 		lm.shareYourDesignWithFrieObj = Title (show, "SHARE YOUR DESIGN WITH FRIENDS");
 		GameObject sharePicture = Ui (show, "SharePicture");
 		sharePicture.AddComponent<Animator> ();
-		Place (Img (Ui (sharePicture, "Photo"), "Image1").gameObject, 1110, 180, 160, 160).GetComponent<Image> ().raycastTarget = false;
+		Place (Img (Ui (sharePicture, "Photo"), "Image1").gameObject, 1110, 180, 160, 160);
 		string[] shareTo = { "ShareToFacebook", "ShareToTwitter", "ShareToInstagram", "ShareToWhatsApp" };
 		Text[] shareTexts = new Text[shareTo.Length];
 		for (int i = 0; i < shareTo.Length; i++) {
@@ -263,7 +263,6 @@ public static partial class Scenes {
 
 		// Options: sound, language, log in
 		GameObject menuGrid = Ui (Ui (Img (options, "Background").gameObject, "MenuHolder"), "MenuGrid");
-		options.transform.FindChild ("Background").GetComponent<Image> ().raycastTarget = false;
 		b = Btn (Ui (menuGrid, "BackgroundButton"), "Sound", Left (0));
 		Call (b, languageManager, "EnableSound");
 		lm.soundOnObj = Txt (b.gameObject, "Text", "SOUND ON");
@@ -285,7 +284,6 @@ public static partial class Scenes {
 
 		// DailyReward: five days, one Claim each
 		GameObject menuHolder = Ui (Img (daily, "Background").gameObject, "MenuHolder");
-		daily.transform.FindChild ("Background").GetComponent<Image> ().raycastTarget = false;
 		lm.dailyRewardObj = Title (menuHolder, "DAILY REWARD");
 		DailyRewards dailyRewards = daily.AddComponent<DailyRewards> ();
 		GameObject dayGrid = Ui (menuHolder, "MenuGrid");
@@ -294,9 +292,9 @@ public static partial class Scenes {
 			GameObject day = Place (Ui (dayGrid, "Day_" + (i + 1)), 250 + i * 160, 580, 150, 70);
 			days[i] = Txt (day, "Text", "DAY " + (i + 1));
 			Call (Btn (day, "Claim", new Rect (0, 0, 150, 30)), dailyRewards, "GetDailyRewards");
-			Img (day, "Arrow").raycastTarget = false;
-			Img (day, "Selected").raycastTarget = false;
-			Img (day, "Deselected").raycastTarget = false;
+			Img (day, "Arrow");
+			Img (day, "Selected");
+			Img (day, "Deselected");
 		}
 		lm.day1Obj = days[0];
 		lm.day2Obj = days[1];
@@ -426,8 +424,8 @@ public static partial class Scenes {
 	static Text PartColorButton (GameObject menu, string material, int row, string label) {
 		Button b = Btn (menu, material + "Button", Left (row));
 		Call (b, materialMenager, "SetProcedularMaterial", material);
-		Place (Img (b.gameObject, "Color_1").gameObject, 120, 30, 25, 25).GetComponent<Image> ().raycastTarget = false;
-		Place (Img (b.gameObject, "Color_2").gameObject, 120, 0, 25, 25).GetComponent<Image> ().raycastTarget = false;
+		Place (Img (b.gameObject, "Color_1").gameObject, 120, 30, 25, 25);
+		Place (Img (b.gameObject, "Color_2").gameObject, 120, 0, 25, 25);
 		return Txt (b.gameObject, "Text", label);
 	}
 
@@ -469,7 +467,6 @@ public static partial class Scenes {
 	static Text Title (GameObject parent, string text) {
 		Text t = Txt (parent, "Title", text);
 		Place (t.gameObject, 340, 665, 600, 50);
-		t.raycastTarget = false;
 		return t;
 	}
 
