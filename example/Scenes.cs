@@ -3,7 +3,6 @@
 // (top bar, side columns), leaving the middle (the shoe) and the bottom strip (the material cards) to the pointer.
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes {
@@ -104,8 +103,9 @@ public static partial class Scenes {
 		// BuildMode1: the type of shoe
 		lm.chooseTypeObj = Title (type, "CHOOSE TYPE");
 		string[] types = { "boots", "regular", "sandals" };
+		string[] typeButtons = { "Boots", "Regular", "Sandals" };
 		for (int i = 0; i < types.Length; i++) {
-			b = Btn (type, types[i].Substring (0, 1).ToUpper () + types[i].Substring (1), Left (i));
+			b = Btn (type, typeButtons[i], Left (i));
 			Call (b, modelMenager, "SetTypeOfShoes", types[i]);
 			Call (b, menuManager, "ShowMenu", heels.GetComponent<Menu> ());
 			Txt (b.gameObject, "Text", types[i].ToUpper ());

@@ -66,7 +66,7 @@ public static partial class Scenes {
 		rotationHolder.transform.localPosition = new Vector3 (-4000, 0, -11.6f);
 		rotationHolder.AddComponent<RotationOfModel> ();
 		GameObject shadow = Child (rotationHolder, "Shadow");
-		shadow.transform.localPosition = new Vector3 (0, 0.005f, 0);
+		shadow.transform.localPosition = new Vector3 (0, 0.2f, 0);
 		shadow.AddComponent<MeshFilter> ().sharedMesh = Quad (new Vector3 (0.9f, 0, 0.5f), Vector3.up);
 		MeshRenderer shadowRenderer = shadow.AddComponent<MeshRenderer> ();
 		shadowRenderer.sharedMaterial = NewMaterial ("Shadow", "ShoeStudio/Shadow");
@@ -101,7 +101,7 @@ public static partial class Scenes {
 		string[] surfaces = { "Floor", "Wall" };
 		for (int i = 0; i < surfaces.Length; i++) {
 			GameObject go = Child (room, surfaces[i]);
-			go.transform.localPosition = i == 0 ? Vector3.zero : new Vector3 (0, 1, -2);
+			go.transform.localPosition = i == 0 ? new Vector3 (0, 0.19f, 0) : new Vector3 (0, 1, -2);
 			go.AddComponent<MeshFilter> ().sharedMesh = Quad (new Vector3 (6, i == 0 ? 0 : 4, i == 0 ? 6 : 0), i == 0 ? Vector3.up : Vector3.forward);
 			Material m = NewMaterial (surfaces[i], "Standard");
 			m.SetColor ("_Color", Color.white);
@@ -179,13 +179,14 @@ public static partial class Scenes {
 					if (type == "boots" && !backs) continue;
 					PartSet (height, h, f, Names (f, "part"), "Front", "upper", offset, "Front");
 					PartSet (height, h, f, Names (f, "partMiddle"), "Front", "vamp", offset, "Front");
-					string middle = f.Attribute ("objectName").Value + h + "{0}" + f.Attribute ("middleName").Value + "{1}";
+					// The sides a back shoe asks for (middleLeft, middleRight): inside and outside pieces.
+					string objectName = f.Attribute ("objectName").Value, middleName = f.Attribute ("middleName").Value;
 					GameObject folder = Folder (height, h, f.Attribute ("groupName").Value, "Middle");
 					foreach (string side in new string[] { "SideLeft", "SideRight" }) {
 						if (side == "SideLeft" ? !left : !right) continue;
 						foreach (string end in new string[] { "-Inside", "-Out" }) {
 							float z = (side == "SideLeft" ? -1 : 1) * (end == "-Out" ? 0.13f : 0.1f);
-							Part (folder, string.Format (middle, side, end), "side", new Vector3 (0, 0, z), offset);
+							Part (folder, objectName + h + side + middleName + end, "side", new Vector3 (0, 0, z), offset);
 						}
 					}
 				}
@@ -221,13 +222,14 @@ public static partial class Scenes {
 	}
 
 	// One part: a placeholder box with a sub-mesh per material, on the model layer (DisableEnableMeshRender adds its collider).
+	// As a modelled shoe's parts, every part's origin is the shoe's: the box lies where the part belongs within the mesh
+	// (Shoe.CopyRefsToLeftRight puts each copied part at the copy's origin).
 	static void Part (GameObject folder, string name, string role, Vector3 shift, Vector3 offset) {
 		if (folder.transform.FindChild (name) != null) return;
 		Material[] materials = PartMaterials (role, name);
 		GameObject part = Child (folder, name);
 		part.layer = ModelLayer;
-		part.transform.localPosition = Layout[role][0] + shift + offset;
-		part.AddComponent<MeshFilter> ().sharedMesh = Box (Layout[role][1], materials.Length);
+		part.AddComponent<MeshFilter> ().sharedMesh = Box (Layout[role][0] + shift + offset, Layout[role][1], materials.Length);
 		part.AddComponent<MeshRenderer> ().sharedMaterials = materials;
 		part.AddComponent<Animation> ().AddClip (new AnimationClip (), "ShoesPartShow");
 	}
@@ -273,7 +275,7 @@ public static partial class Scenes {
 				description.typeOfAccessories = kind;
 				GameObject mesh = Child (decoration, "Mesh");
 				mesh.layer = DecorationLayer;
-				mesh.AddComponent<MeshFilter> ().sharedMesh = Box (new Vector3 (0.06f, 0.06f, 0.02f), 1);
+				mesh.AddComponent<MeshFilter> ().sharedMesh = Box (Vector3.zero, new Vector3 (0.06f, 0.06f, 0.02f), 1);
 				MeshRenderer renderer = mesh.AddComponent<MeshRenderer> ();
 				renderer.sharedMaterial = kind == "ribbons" ? winMats["Accessory"] : diamond;
 				renderer.enabled = false;
@@ -371,30 +373,30 @@ public static partial class Scenes {
 		return m;
 	}
 
-	// A box centred on its object, one sub-mesh per material: the first on the face toward +z (the camera), the others
-	// shared out over the remaining faces.
-	static Mesh Box (Vector3 size, int materials) {
+	// A box, one sub-mesh per material: the first on the face toward +z (the camera), the others shared out over the
+	// remaining faces.
+	static Mesh Box (Vector3 center, Vector3 size, int materials) {
 		Vector3 half = size * 0.5f;
 		Vector3[] faces = { Vector3.forward, Vector3.back, Vector3.up, Vector3.down, Vector3.right, Vector3.left };
 		List<Vector3> vertices = new List<Vector3> ();
 		List<int>[] triangles = new List<int>[materials];
 		for (int i = 0; i < materials; i++) triangles[i] = new List<int> ();
-		for (int f = 0; f < faces.Length; f++) AddFace (vertices, triangles[f == 0 || materials == 1 ? 0 : 1 + (f - 1) % (materials - 1)], faces[f], half);
+		for (int f = 0; f < faces.Length; f++) AddFace (vertices, triangles[f == 0 || materials == 1 ? 0 : 1 + (f - 1) % (materials - 1)], center, faces[f], half);
 		return NewMesh ("Box", vertices, triangles);
 	}
 
 	static Mesh Quad (Vector3 size, Vector3 normal) {
 		List<Vector3> vertices = new List<Vector3> ();
 		List<int> triangles = new List<int> ();
-		AddFace (vertices, triangles, normal, size * 0.5f);
+		AddFace (vertices, triangles, Vector3.zero, normal, size * 0.5f);
 		return NewMesh ("Quad", vertices, new List<int>[] { triangles });
 	}
 
 	// Two triangles wound so that their normal is the face's outward normal (front faces, as Unity's raycasts want them).
-	static void AddFace (List<Vector3> vertices, List<int> triangles, Vector3 normal, Vector3 half) {
+	static void AddFace (List<Vector3> vertices, List<int> triangles, Vector3 center, Vector3 normal, Vector3 half) {
 		Vector3 u = Mathf.Abs (normal.x) > 0.5f ? Vector3.forward : Vector3.right;
 		Vector3 v = Vector3.Cross (normal, u);
-		Vector3 c = Vector3.Scale (normal, half), du = Vector3.Scale (u, half), dv = Vector3.Scale (v, half);
+		Vector3 c = center + Vector3.Scale (normal, half), du = Vector3.Scale (u, half), dv = Vector3.Scale (v, half);
 		int s = vertices.Count;
 		vertices.Add (c - du - dv);
 		vertices.Add (c + du - dv);
