@@ -86,7 +86,7 @@ public static partial class Scenes {
 		Child (centers, "CentarOfFrontShoe").transform.localPosition = Layout["upper"][0];
 		Child (centers, "CentarOfFrontSole").transform.localPosition = Layout["sole"][0];
 
-		// The showcase's pair (BuildMode4): copies of the shoe to the left and the right of the stand.
+		// The showcase's pair (BuildMode4): copies of the shoe to the left and the right (the camera looks from +z: +x is left).
 		foreach (string side in new string[] { "Left", "Right" }) {
 			GameObject copy = Child (stand, "Shoes" + side + "Copy");
 			copy.transform.localPosition = new Vector3 (side == "Left" ? -3999.5f : -4000.5f, 0, -11.6f);
