@@ -79,25 +79,19 @@ public static partial class Scenes {
 		Call (b, modelMenager, "RefreshLoad");
 		Call (b, menuManager, "ShowMenu", load.GetComponent<Menu> ());
 		lm.loadObj = Txt (b.gameObject, "Text", "LOAD");
-		b = Btn (mainMenu, "Options", Left (2));
-		Call (b, menuManager, "ShowMenu", options.GetComponent<Menu> ());
-		Txt (b.gameObject, "Text", "OPTIONS");
-		b = Btn (mainMenu, "LogIn", Left (3));
-		Call (b, facebookManager, "UserLogin");
-		lm.logInObj = Txt (b.gameObject, "Text", "LOG IN");
+		Btn (mainMenu, "Options", Left (2), "OPTIONS", menuManager, "ShowMenu", options.GetComponent<Menu> ());
+		lm.logInObj = Btn (mainMenu, "LogIn", Left (3), "LOG IN", facebookManager, "UserLogin");
 		b = Btn (mainMenu, "FacebookGift", Left (4));
 		Call (b, facebookManager, "UserLogin");
 		giftLogic.facebookButton = b.gameObject;
 		facebookManager.priceFacebook = Place (Ui (b.gameObject, "PriceFacebook"), 110, 35, 50, 25);
 		Txt (facebookManager.priceFacebook, "Text", "+200");
-		lm.shareObj = CmsButton (mainMenu, "Share", Right (0), "Share", "SHARE");
-		lm.rateObj = CmsButton (mainMenu, "Rate", Right (1), "Rate", "RATE");
-		lm.watchVideoObj = CmsButton (mainMenu, "WatchVideo", Right (2), "WatchVideo", "WATCH VIDEO");
-		lm.downloadInstallObj = CmsButton (mainMenu, "DownloadInstall", Right (3), "DownloadInstall", "DOWNLOAD/INSTALL");
-		lm.exitObj = CmsButton (mainMenu, "Exit", Right (4), "Exit", "EXIT");
-		b = Btn (mainMenu, "VisitPage", Right (5));
-		Call (b, facebookManager, "OpenPage");
-		lm.visitPageObj = Txt (b.gameObject, "Text", "VISIT PAGE");
+		lm.shareObj = Btn (mainMenu, "Share", Right (0), "SHARE", cms, "StartCMSAction", "Share");
+		lm.rateObj = Btn (mainMenu, "Rate", Right (1), "RATE", cms, "StartCMSAction", "Rate");
+		lm.watchVideoObj = Btn (mainMenu, "WatchVideo", Right (2), "WATCH VIDEO", cms, "StartCMSAction", "WatchVideo");
+		lm.downloadInstallObj = Btn (mainMenu, "DownloadInstall", Right (3), "DOWNLOAD/INSTALL", cms, "StartCMSAction", "DownloadInstall");
+		lm.exitObj = Btn (mainMenu, "Exit", Right (4), "EXIT", cms, "StartCMSAction", "Exit");
+		lm.visitPageObj = Btn (mainMenu, "VisitPage", Right (5), "VISIT PAGE", facebookManager, "OpenPage");
 		menuManager.nativeHolderMainMenu = NativeHolder (mainMenu);
 
 		// BuildMode1: the type of shoe
@@ -160,9 +154,7 @@ public static partial class Scenes {
 		b = Btn (scroll, "Image", new Rect (0, 0, 170, 60));
 		ScrollItem unlock = b.gameObject.AddComponent<ScrollItem> ();
 		Call (b, unlock, "UnlockAll");
-		b = Btn (b.gameObject, "Buy", new Rect (100, 0, 70, 30));
-		Call (b, unlock, "UnlockAll");
-		lm.buyObj4 = Txt (b.gameObject, "Text", "BUY");
+		lm.buyObj4 = Btn (b.gameObject, "Buy", new Rect (100, 0, 70, 30), "BUY", unlock, "UnlockAll");
 		b = Btn (colors, "Next", Right (6));
 		Call (b, materialMenager, "ActivateSCROLLSUBSTANCE", false);
 		Call (b, accessoriesMenager, "RefreshScrollHolder", "rhinestones");
@@ -184,12 +176,8 @@ public static partial class Scenes {
 		Call (b, accessoriesMenager, "MoveLeft", true);
 		b = Btn (controls, "Right", new Rect (950, 600, 120, 40));
 		Call (b, accessoriesMenager, "MoveLeft", false);
-		b = Btn (controls, "DeleteSelected", Left (4));
-		Call (b, accessoriesMenager, "RemoveLastAccessory");
-		lm.deleteSelectedObj = Txt (b.gameObject, "Text", "DELETE SELECTED");
-		b = Btn (controls, "Copy", Left (5));
-		Call (b, accessoriesMenager, "CopyCurrentAccessory");
-		lm.copyObj = Txt (b.gameObject, "Text", "COPY");
+		lm.deleteSelectedObj = Btn (controls, "DeleteSelected", Left (4), "DELETE SELECTED", accessoriesMenager, "RemoveLastAccessory");
+		lm.copyObj = Btn (controls, "Copy", Left (5), "COPY", accessoriesMenager, "CopyCurrentAccessory");
 		string[] kinds = { "rhinestones", "ribbons" };
 		for (int i = 0; i < kinds.Length; i++) {
 			b = Btn (decorations, "ModulsButton" + (i + 1), Left (i));
@@ -197,18 +185,10 @@ public static partial class Scenes {
 			Img (b.gameObject, "Selected").enabled = false;
 			Img (b.gameObject, "StartImage");
 		}
-		b = Btn (decorations, "RemoveLast", Left (2));
-		Call (b, accessoriesMenager, "RemoveLastAccessory");
-		lm.removeLatObj = Txt (b.gameObject, "Text", "REMOVE LAST");
-		b = Btn (decorations, "RemoveAll", Left (3));
-		Call (b, accessoriesMenager, "RemoveAllAccess");
-		lm.removeAllObj = Txt (b.gameObject, "Text", "REMOVE ALL");
-		b = Btn (decorations, "ZoomIn", Left (6));
-		Call (b, accessoriesMenager, "Zoom", true);
-		Txt (b.gameObject, "Text", "ZOOM IN");
-		b = Btn (decorations, "ZoomOut", Left (7));
-		Call (b, accessoriesMenager, "Zoom", false);
-		Txt (b.gameObject, "Text", "ZOOM OUT");
+		lm.removeLatObj = Btn (decorations, "RemoveLast", Left (2), "REMOVE LAST", accessoriesMenager, "RemoveLastAccessory");
+		lm.removeAllObj = Btn (decorations, "RemoveAll", Left (3), "REMOVE ALL", accessoriesMenager, "RemoveAllAccess");
+		Btn (decorations, "ZoomIn", Left (6), "ZOOM IN", accessoriesMenager, "Zoom", true);
+		Btn (decorations, "ZoomOut", Left (7), "ZOOM OUT", accessoriesMenager, "Zoom", false);
 		scroll = ScrollList (decorations, "ScrollMesh");
 		AccessoriesButton (scroll);
 		b = Btn (decorations, "Next", Right (6));
@@ -235,15 +215,9 @@ public static partial class Scenes {
 		lm.share3Obj = shareTexts[1];
 		lm.share4Obj = shareTexts[2];
 		lm.share5Obj = shareTexts[3];
-		b = Btn (show, "Save", Left (0));
-		Call (b, modelMenager, "SaveCurrentDesign");
-		lm.saveObj = Txt (b.gameObject, "Text", "SAVE");
-		b = Btn (show, "Share", Left (1));
-		Call (b, modelMenager, "GetCurrentScreen");
-		lm.share1Obj = Txt (b.gameObject, "Text", "SHARE");
-		b = Btn (show, "MainMenu", Left (2));
-		Call (b, menuManager, "ShowMenu", mainMenu.GetComponent<Menu> ());
-		lm.mainMenuObj = Txt (b.gameObject, "Text", "MAIN MENU");
+		lm.saveObj = Btn (show, "Save", Left (0), "SAVE", modelMenager, "SaveCurrentDesign");
+		lm.share1Obj = Btn (show, "Share", Left (1), "SHARE", modelMenager, "GetCurrentScreen");
+		lm.mainMenuObj = Btn (show, "MainMenu", Left (2), "MAIN MENU", menuManager, "ShowMenu", mainMenu.GetComponent<Menu> ());
 		BackButton (show, decorations);
 		menuManager.nativeHolderShare = NativeHolder (show);
 
@@ -267,12 +241,8 @@ public static partial class Scenes {
 		Call (b, languageManager, "EnableSound");
 		lm.soundOnObj = Txt (b.gameObject, "Text", "SOUND ON");
 		Img (b.gameObject, "Image");
-		b = Btn (menuGrid, "LogIn", Left (1));
-		Call (b, facebookManager, "UserLogin");
-		lm.logInObj_1 = Txt (b.gameObject, "Text", "LOG IN");
-		b = Btn (menuGrid, "Back", Left (7));
-		Call (b, menuManager, "ShowMenu", mainMenu.GetComponent<Menu> ());
-		lm.backObj = Txt (b.gameObject, "Text", "BACK");
+		lm.logInObj_1 = Btn (menuGrid, "LogIn", Left (1), "LOG IN", facebookManager, "UserLogin");
+		lm.backObj = Btn (menuGrid, "Back", Left (7), "BACK", menuManager, "ShowMenu", mainMenu.GetComponent<Menu> ());
 		GameObject languages = Ui (menuGrid, "Languages");
 		lm.languagesObj = Place (Txt (languages, "Text", "LANGUAGES").gameObject, 1100, 600, 170, 40).GetComponent<Text> ();
 		Place (Img (Ui (languages, "CurrentLanguage"), "Image").gameObject, 1100, 545, 170, 50);
@@ -303,21 +273,17 @@ public static partial class Scenes {
 		lm.day5Obj = days[4];
 
 		// InAppAndroid, InAppIOS: the shop (the store itself is on the device)
-		lm.restoreObj = CmsButton (inApp, "Restore", Left (0), "Restore", "RESTORE");
-		lm.removeAddsObj = CmsButton (inApp, "RemoveAds", Left (1), "RemoveAds", "REMOVE ADDS");
-		CmsButton (inApp, "UnlockAll", Left (2), "unlockAll", "UNLOCK ALL");
+		lm.restoreObj = Btn (inApp, "Restore", Left (0), "RESTORE", cms, "StartCMSAction", "Restore");
+		lm.removeAddsObj = Btn (inApp, "RemoveAds", Left (1), "REMOVE ADDS", cms, "StartCMSAction", "RemoveAds");
+		Btn (inApp, "UnlockAll", Left (2), "UNLOCK ALL", cms, "StartCMSAction", "unlockAll");
 		Call (BackButton (inApp, null), menuManager, "BackToLastMenu");
 		menuManager.nativeHolderInApp = NativeHolder (inApp);
 		Call (BackButton (inAppIOS, null), menuManager, "BackToLastMenu");
 
 		// Alert: a message with OK and Cancel
 		Place (Txt (alert, "Message", "").gameObject, 300, 600, 680, 50);
-		b = Btn (alert, "OK", new Rect (300, 540, 200, 50));
-		Call (b, menuManager, "AlertOK");
-		lm.okObj = Txt (b.gameObject, "Text", "OK");
-		b = Btn (alert, "Cancel", new Rect (780, 540, 200, 50));
-		Call (b, menuManager, "BackToLastMenu");
-		lm.cancelObj = Txt (b.gameObject, "Text", "CANCEL");
+		lm.okObj = Btn (alert, "OK", new Rect (300, 540, 200, 50), "OK", menuManager, "AlertOK");
+		lm.cancelObj = Btn (alert, "Cancel", new Rect (780, 540, 200, 50), "CANCEL", menuManager, "BackToLastMenu");
 
 		// TextShare: the message posted with the picture
 		GameObject sharePanel = Ui (textShare, "Panel");
@@ -325,12 +291,8 @@ public static partial class Scenes {
 		InputField input = field.AddComponent<InputField> ();
 		input.placeholder = Txt (field, "Placeholder", "...");
 		input.textComponent = Txt (field, "Text", "");
-		b = Btn (sharePanel, "Send", new Rect (300, 540, 200, 50));
-		Call (b, facebookManager, "SharePost");
-		Txt (b.gameObject, "Text", "SHARE");
-		b = Btn (sharePanel, "No", new Rect (780, 540, 200, 50));
-		Call (b, menuManager, "BackToLastMenu");
-		lm.noObj = Txt (b.gameObject, "Text", "NO");
+		Btn (sharePanel, "Send", new Rect (300, 540, 200, 50), "SHARE", facebookManager, "SharePost");
+		lm.noObj = Btn (sharePanel, "No", new Rect (780, 540, 200, 50), "NO", menuManager, "BackToLastMenu");
 
 		// The message popup (LanguageManager.messagePopupObj's parent opens it)
 		GameObject popup = Place (Ui (canvas, "MessagePopup"), 300, 480, 680, 50);
@@ -449,12 +411,6 @@ public static partial class Scenes {
 		slider.value = value;
 		slider.onValueChanged.AddPersistentListener (accessoriesMenager, method);
 		return slider;
-	}
-
-	static Text CmsButton (GameObject menu, string name, Rect r, string action, string label) {
-		Button b = Btn (menu, name, r);
-		Call (b, cms, "StartCMSAction", action);
-		return Txt (b.gameObject, "Text", label);
 	}
 
 	static Button BackButton (GameObject menu, GameObject to) {
@@ -585,6 +541,13 @@ public static partial class Scenes {
 		Image image = Img (parent, name);
 		Place (image.gameObject, r.x, r.y, r.width, r.height);
 		return image.gameObject.AddComponent<Button> ();
+	}
+
+	// A button with one On Click entry, and its label.
+	static Text Btn (GameObject parent, string name, Rect r, string label, Object target, string method, object argument = null) {
+		Button b = Btn (parent, name, r);
+		Call (b, target, method, argument);
+		return Txt (b.gameObject, "Text", label);
 	}
 
 	// An On Click entry, as the editor writes it.
