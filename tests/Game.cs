@@ -1,0 +1,63 @@
+// Plays the game through the example's Host, with its saved data in a fresh folder, and keeps what it prints.
+using System;
+using System.IO;
+using Facebook;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public class Game : IDisposable {
+	public const string Camera = "ShoeStandScene/HolderCamera/SceneCamera";
+	public const string Canvas = "UiCanvasMainMenu";
+
+	public readonly string data;
+	readonly StringWriter output = new StringWriter ();
+	readonly StringWriter errors = new StringWriter ();
+	readonly TextWriter stdout = Console.Out;
+	readonly TextWriter stderr = Console.Error;
+
+	public Game () : this (Path.Combine (Path.GetTempPath (), "shoestudio-" + Guid.NewGuid ().ToString ("N"))) {
+	}
+
+	public Game (string data) {
+		this.data = data;
+		Directory.CreateDirectory (data);
+		Environment.SetEnvironmentVariable ("SHOESTUDIO_DATA", data);
+		FB.TestReset ();
+		Console.SetOut (output);
+		Console.SetError (errors);
+		Host.Start ();
+	}
+
+	public string Output { get { return output.ToString (); } }
+	public string Errors { get { return errors.ToString (); } }
+
+	public void Run (params string[] lines) {
+		foreach (string line in lines) Host.Run (line);
+	}
+
+	public GameObject Find (string path) {
+		return Host.Find (path);
+	}
+
+	public T Get<T> (string path) where T : Component {
+		return Host.Find (path).GetComponent<T> ();
+	}
+
+	public string Text (string path) {
+		return Get<UnityEngine.UI.Text> (path).text;
+	}
+
+	public void Restart () {
+		Host.Quit ();
+		Host.Start ();
+	}
+
+	public void Dispose () {
+		Host.Quit ();
+		Console.SetOut (stdout);
+		Console.SetError (stderr);
+		Directory.Delete (data, true);
+	}
+}
