@@ -355,7 +355,7 @@ public class LanguageManager : MonoBehaviour {
 			Debug.Log("Error XML parssing....");
 		}
 		
-		if (dicDugmeJezik[lan] == "_ar"){
+		if (dicDugmeJezik[lan] == "_sau"){
 
 			this.newDesign = ArabicSupport.ArabicFixer.Fix(newDesign,false,false);
 			this.load = ArabicSupport.ArabicFixer.Fix(load,false,false);
@@ -364,7 +364,7 @@ public class LanguageManager : MonoBehaviour {
 			this.languages = ArabicSupport.ArabicFixer.Fix(languages,false,false);
 			this.rate = ArabicSupport.ArabicFixer.Fix(rate,false,false);
 			this.logIn = ArabicSupport.ArabicFixer.Fix(logIn,false,false);
-			
+			this.logOut = ArabicSupport.ArabicFixer.Fix(logOut,false,false);
 			this.back = ArabicSupport.ArabicFixer.Fix(back,false,false);
 
 			this.exit = ArabicSupport.ArabicFixer.Fix(exit,false,false);
@@ -422,10 +422,10 @@ public class LanguageManager : MonoBehaviour {
 			this.heel = ArabicSupport.ArabicFixer.Fix(heel,false,false);
 
 			int i = 0;
-			foreach(string s in listOfMessages){
+			foreach(string s in listOfMessages.ToList()){
 				
 				string tmp = ArabicSupport.ArabicFixer.Fix(s,false,false);
-				this.listOfMessages.Insert(i,tmp);
+				this.listOfMessages[i] = tmp;
 				
 				i++;
 			}
