@@ -40,6 +40,11 @@ public static partial class Scenes {
 		facebookManager = canvas.AddComponent<FacebookManager> ();
 		menuManager.READ_FROM_PROJECT_XML = true;
 		LanguageManager lm = languageManager;
+		lm.regularFont = new Font ("Regular");
+		lm.fallBackFont = new Font ("FallBack");
+		lm.koreanFont = new Font ("Korean");
+		lm.enabledSound = Icon ("SoundOn");
+		lm.disabledSound = Icon ("SoundOff");
 
 		Img (canvas, "Background");
 		GameObject waterMark = Ui (canvas, "WaterMark");
@@ -248,8 +253,11 @@ public static partial class Scenes {
 		Place (Img (Ui (languages, "CurrentLanguage"), "Image").gameObject, 1100, 545, 170, 50);
 		GameObject languageList = ScrollList (languages, "ScrollLanguages");
 		Place (languageList.transform.parent.gameObject, 1100, 180, 170, 350);
-		foreach (string language in new string[] { "Russian", "Turkey", "Serbia", "Germany", "China", "SimplifiedChinese", "Spain", "Greece", "SaudiArabia", "UnitedKingdom", "Sweden", "Japan", "Poland", "Indonesia", "France", "SouthKorea", "Portugal", "America", "Italy", "Malesia" })
-			Call (Btn (languageList, language, new Rect (0, 0, 170, 40)), languageManager, "ClickOnLanguage", language);
+		foreach (string language in new string[] { "Russian", "Turkey", "Serbia", "Germany", "China", "SimplifiedChinese", "Spain", "Greece", "SaudiArabia", "UnitedKingdom", "Sweden", "Japan", "Poland", "Indonesia", "France", "SouthKorea", "Portugal", "America", "Italy", "Malesia" }) {
+			b = Btn (languageList, language, new Rect (0, 0, 170, 40));
+			Call (b, languageManager, "ClickOnLanguage", language);
+			b.GetComponent<Image> ().sprite = Icon (language);
+		}
 		menuManager.nativeHolderOptions = NativeHolder (options);
 
 		// DailyReward: five days, one Claim each
@@ -535,6 +543,13 @@ public static partial class Scenes {
 
 	static Image Img (GameObject parent, string name) {
 		return Ui (parent, name).AddComponent<Image> ();
+	}
+
+	// A sprite of that name (a flag, an icon); the art itself is absent.
+	static Sprite Icon (string name) {
+		Texture2D texture = new Texture2D (1, 1);
+		texture.name = name;
+		return Sprite.Create (texture, new Rect (0, 0, 1, 1), Vector2.zero);
 	}
 
 	static Button Btn (GameObject parent, string name, Rect r) {
