@@ -438,7 +438,6 @@ public class ScrollItem : MonoBehaviour {
 				nameOfItem = "frontSole";
 			}
 			
-			SaveMenager.purchasedModels.Add(idItem);
 			
 			break;
 		}
