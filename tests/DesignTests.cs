@@ -3,16 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class DesignTests : System.IDisposable {
+public class DesignTests {
 	const string Shoes = "ShoeStandScene/RotationHolder/Shoes";
 	const string List = Game.Canvas + "/BuildMode2/SCROLLholder/ScrollMesh/Scroll";
 	const string Money = Game.Canvas + "/Panel/Panel1/HolderMoneyAndroid/Image/Text";
-
-	// A test's unlock stays in the statics that a new process would clear.
-	public void Dispose () {
-		GlobalVariables.unlockAll = false;
-		GlobalVariables.unlockAll4Ever = false;
-	}
 
 	static void NewDesign (Game game, string type, string height) {
 		game.Run (Game.Camera + " ModelMenager.SetTypeOfShoes " + type, Game.Camera + " ModelMenager.SetHeightOfHeels " + height,

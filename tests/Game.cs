@@ -25,6 +25,12 @@ public class Game : IDisposable {
 		Directory.CreateDirectory (data);
 		Environment.SetEnvironmentVariable ("SHOESTUDIO_DATA", data);
 		FB.TestReset ();
+		// What a new process would start with: the game keeps these in statics.
+		GlobalVariables.unlockAll = false;
+		GlobalVariables.unlockAll4Ever = false;
+		GlobalVariables.disableGUI = false;
+		GlobalVariables.serverDateTime = null;
+		Input.TurnOnUserInteraction ();
 		Console.SetOut (output);
 		Console.SetError (errors);
 		Host.Start ();
