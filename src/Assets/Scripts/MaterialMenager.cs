@@ -975,6 +975,7 @@ public class MaterialMenager : MonoBehaviour
 		}
 		UpdateMaterialsWinAndroid (materialType);
 		SelectColorInScrollHolder (materialType);
+		substanceCardMenagerScript.RefreshSelection ();
 
 	}
 

@@ -69,7 +69,6 @@ public class SubstanceCardsManager : MonoBehaviour {
 			pressed = false;
 			if (!dragging && pressedCard != null) {
 				pressedCard.loadItem.GetComponent<ScrollItem> ().SetMaterial ();
-				RefreshSelection ();
 			}
 		}
 	}
