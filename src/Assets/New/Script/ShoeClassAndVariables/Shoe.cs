@@ -226,6 +226,9 @@ public class Shoe
 		case "InSole":
 			mat = this.inSoleValues;
 			break;
+		case "Outline":
+			mat = this.outlineValues;
+			break;
 		}
 
 		return mat;
