@@ -290,7 +290,7 @@ public class MaterialMenager : MonoBehaviour
 			String materialType = GameObject.Find ("TypeOfShoe").GetComponent<Text> ().text;
 			String groupName = GameObject.Find ("GroupName").GetComponent<Text> ().text;
 
-			Material tmpMat = ReturnMaterialWin (groupName);
+			Material tmpMat = ReturnMaterialWin (materialType);
 
 
 			String shaderName = tmpMat.shader.name;
@@ -369,8 +369,8 @@ public class MaterialMenager : MonoBehaviour
 			Material tmpMat;
 			MenuManager menuManagerScript = GameObject.Find ("UiCanvasMainMenu").GetComponent<MenuManager> ();
 			tmpMat = ReturnMaterialWin (menuManagerScript.typeOfShoe.ToString ());
-			Color color1 = tmpMat.GetColor ("DiffuseColor1");
-			Color color2 = tmpMat.GetColor ("DiffuseColor2");
+			Color color1 = tmpMat.GetColor ("_Color1");
+			Color color2 = tmpMat.GetColor ("_Color2");
 
 			int max1 = GetMaxIdForColor (color1);
 			MaterialColor color1Tmp = new MaterialColor (color1);
@@ -435,6 +435,7 @@ public class MaterialMenager : MonoBehaviour
 			if (!alreadyExistsInCombList)
 			{
 				GlobalVariables.listOfColorCombinations.Add (matColorComb);
+				GlobalVariables.dicOfColorCombinations.Add (matColorComb.id, matColorComb);
 			}
             
 			Parser.SaveColorsXML ("SavedColors");
