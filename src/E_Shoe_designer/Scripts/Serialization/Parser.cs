@@ -104,6 +104,7 @@ public static class Parser
 	public static void SaveMaterialXML(string nameOfFile){
 
 		string sr = GetPathForFile(nameOfFile);
+		Directory.CreateDirectory (Path.GetDirectoryName (sr));
 
 		XElement root = new XElement ("materials");
 		XElement otherParts = new XElement ("OtherParts");
@@ -946,6 +947,15 @@ public static class Parser
 			root.SetAttributeValue ("id", mat.id);
 			root.Add (new XElement ("ColorCombinationId",mat.idOfCombination));
 			root.Add (new XElement ("ReverseColorsCombination",mat.reverseColorsComb));
+		} else {
+			root.SetAttributeValue ("id", mat.id);
+			root.SetAttributeValue ("price", mat.price);
+			root.SetAttributeValue ("idOfDiffuseTexture", mat.idOfDiffuseTexture);
+			root.SetAttributeValue ("idOfNormalTexture", mat.idOfNormalTexture);
+			root.SetAttributeValue ("oneColor", mat.oneColor);
+			root.Add (new XElement ("_Shininess", 1 - mat.shininess));
+			root.Add (new XElement ("diffuseTextureTileX", mat.diffuseTextureTileX));
+			root.Add (new XElement ("diffuseTextureTileY", mat.diffuseTextureTileY));
 		}
 		return root;
 	}
