@@ -506,6 +506,7 @@ public static partial class Scenes {
 		rt.anchorMax = Vector2.one;
 		rt.pivot = Vector2.zero;
 		rt.sizeDelta = Vector2.zero;
+		rt.anchoredPosition = Vector2.zero;
 		return go;
 	}
 
