@@ -429,6 +429,7 @@ public static partial class Scenes {
 	static GameObject MenuObject (GameObject canvas, string name) {
 		GameObject go = Ui (canvas, name);
 		go.AddComponent<Animator> ();
+		go.AddComponent<CanvasGroup> ();
 		go.AddComponent<Menu> ();
 		return go;
 	}

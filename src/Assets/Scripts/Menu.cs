@@ -6,4 +6,8 @@ public class Menu : MonoBehaviour {
 		get { return GetComponent<Animator> ().GetBool ("IsOpen"); }
 		set { GetComponent<Animator> ().SetBool ("IsOpen", value); }
 	}
+
+	void Update () {
+		GetComponent<CanvasGroup> ().blocksRaycasts = IsOpen;
+	}
 }
