@@ -437,6 +437,7 @@ public static partial class Scenes {
 	static GameObject MenuObject (GameObject canvas, string name) {
 		GameObject go = Ui (canvas, name);
 		go.AddComponent<Animator> ();
+		go.AddComponent<CanvasGroup> ();
 		go.AddComponent<Menu> ();
 		return go;
 	}
@@ -514,6 +515,7 @@ public static partial class Scenes {
 		rt.anchorMax = Vector2.one;
 		rt.pivot = Vector2.zero;
 		rt.sizeDelta = Vector2.zero;
+		rt.anchoredPosition = Vector2.zero;
 		return go;
 	}
 
