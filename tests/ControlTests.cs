@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class ControlTests : IDisposable {
+public class ControlTests {
 	const string Cam = Game.Camera;
 	const string Holder = "ShoeStandScene/HolderCamera";
 	const string Rotation = "ShoeStandScene/RotationHolder";
@@ -23,16 +23,6 @@ public class ControlTests : IDisposable {
 		Cam + " MaterialMenager.ResetMaterials",
 		Cam + " ModelMenager.ResetSelection"
 	};
-
-	// The game's statics outlive a Game: no switch of these tests may reach the next test.
-	public void Dispose () {
-		GlobalVariables.unlockAll = false;
-		GlobalVariables.unlockAll4Ever = false;
-		GlobalVariables.disableGUI = false;
-		ZenvirixCMS.cmsReady = false;
-		ZenvirixCMS.bannerReady = false;
-		Input.TurnOnUserInteraction ();
-	}
 
 	static float Turn (Game game) {
 		return Vector3.Angle (Vector3.forward, game.Find (Rotation).transform.forward);

@@ -31,6 +31,8 @@ public class Game : IDisposable {
 		GlobalVariables.disableGUI = false;
 		GlobalVariables.serverDateTime = null;
 		Input.TurnOnUserInteraction ();
+		ZenvirixCMS.cmsReady = false;
+		ZenvirixCMS.bannerReady = false;
 		Console.SetOut (output);
 		Console.SetError (errors);
 		Host.Start ();
