@@ -227,7 +227,11 @@ public static partial class Scenes {
 		Place (view, 1100, 180, 170, 460);
 		view.AddComponent<Image> ();
 		GameObject grid = Ui (view, "Panel");
+		RectTransform top = (RectTransform)grid.transform;
+		top.anchorMin = top.pivot = Vector2.up;
+		top.anchoredPosition = Vector2.zero;
 		grid.AddComponent<VerticalLayoutGroup> ();
+		grid.AddComponent<ContentSizeFitter> ().verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 		ScrollRect rect = view.AddComponent<ScrollRect> ();
 		rect.content = (RectTransform)grid.transform;
 		rect.horizontal = false;

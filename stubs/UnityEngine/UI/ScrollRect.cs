@@ -1,4 +1,4 @@
-// Stand-in for Unity's ScrollRect (UnityEngine.UI): content moved inside the rect by dragging or by the normalized positions, which onValueChanged reports.
+// Stand-in for Unity's ScrollRect (UnityEngine.UI): content moved inside the rect by dragging or by the normalized positions; onValueChanged reports, in LateUpdate, each change of the content's place or size.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -13,6 +13,8 @@ namespace UnityEngine.UI {
 		[SerializeField] bool m_Horizontal = true;
 		[SerializeField] bool m_Vertical = true;
 		[SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent ();
+		[NonSerialized] Rect prevContent;
+		[NonSerialized] Rect prevView;
 
 		public RectTransform content {
 			get { return m_Content; }
@@ -77,7 +79,32 @@ namespace UnityEngine.UI {
 			return (viewMin - min) / (max - min - viewSize);
 		}
 
-		// Moves the content to the position (0..1) and tells onValueChanged when it moved.
+		// As Unity's layout rebuild on enable: the bounds are taken, nothing is reported.
+		void OnEnable () {
+			Bounds (out prevContent, out prevView);
+		}
+
+		// As Unity: the view's or the content's bounds changed since the last frame (moved, or resized by its layout).
+		void LateUpdate () {
+			Rect content, view;
+			Bounds (out content, out view);
+			if (content == prevContent && view == prevView) return;
+			prevContent = content;
+			prevView = view;
+			m_OnValueChanged.Invoke (normalizedPosition);
+		}
+
+		void Bounds (out Rect content, out Rect view) {
+			content = view = new Rect ();
+			if (m_Content == null) return;
+			float xMin, xMax, yMin, yMax, viewX, viewY, width, height;
+			Extent (0, out xMin, out xMax, out viewX, out width);
+			Extent (1, out yMin, out yMax, out viewY, out height);
+			content = new Rect (xMin, yMin, xMax - xMin, yMax - yMin);
+			view = new Rect (viewX, viewY, width, height);
+		}
+
+		// Moves the content to the position (0..1); LateUpdate reports it.
 		void SetNormalized (int axis, float value) {
 			if (m_Content == null) return;
 			float min, max, viewMin, viewSize;
@@ -89,7 +116,6 @@ namespace UnityEngine.UI {
 			Vector3 world = viewRect.TransformVector (local);
 			Transform parent = m_Content.parent;
 			m_Content.localPosition += parent == null ? world : parent.InverseTransformVector (world);
-			m_OnValueChanged.Invoke (normalizedPosition);
 		}
 
 		// Dragging moves the content with the pointer along the enabled axes, as far as the content reaches.
