@@ -130,9 +130,9 @@ public static partial class Scenes {
 		am.materialsForTint = tint;
 		am.diamondMaterial = diamond;
 		am.startAnimationCurve = new AnimationCurve (new Keyframe (0, 0), new Keyframe (1, 1));
-		// The showcase's tint fades in three frames, the frames that follow one input line: AnimateTint(false) fails
-		// (and goes on failing) when the shoe is changed before the fade back ends.
-		am.durationOfAnimation = 0.04f;
+		// The showcase's tint eases over half a second (30 frames). AnimateTint(false) fails, and goes on failing,
+		// when the shoe or a decoration changes before the fade back ends (DeleteRefToRightLeft destroys the twin shadows).
+		am.durationOfAnimation = 0.5f;
 
 		DisableEnableMeshRender disable = stand.AddComponent<DisableEnableMeshRender> ();
 		disable.rootOfShoe = shoes;
