@@ -40,7 +40,7 @@ public class ScrollItem : MonoBehaviour {
 	public void SetSaveItem(SaveItem sItem)
 	{
 		saveItem = sItem;
-		gameObject.transform.FindChild("Panel").FindChild("Panel").FindChild("Date").FindChild("Date").GetComponent<Text>().text = sItem.date.ToString("dd.MM.yyyy hh:mm:ss");
+		gameObject.transform.FindChild("Panel").FindChild("Panel").FindChild("Date").FindChild("Date").GetComponent<Text>().text = sItem.date.ToString("dd.MM.yyyy HH:mm:ss");
 	}
 	
 	public void SetColor(MaterialColorCombination colorComb)
