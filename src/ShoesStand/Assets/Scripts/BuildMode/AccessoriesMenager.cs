@@ -1164,19 +1164,19 @@ public class AccessoriesMenager : MonoBehaviour {
                 list2.Add(name);
             }
             if (newBShoe.middleRight){
-                string name = newBShoe.objectName + GlobalVariables.currentShoe.heightOfHeels+"SideRight"+fShoe.middleName;
+                string name = fShoe.objectName + GlobalVariables.currentShoe.heightOfHeels+"SideRight"+fShoe.middleName+"-Out";
                 list1.Add(name);
             }
             if (newBShoe.middleLeft){
-                string name = newBShoe.objectName + GlobalVariables.currentShoe.heightOfHeels+"SideLeft"+fShoe.middleName;
+                string name = fShoe.objectName + GlobalVariables.currentShoe.heightOfHeels+"SideLeft"+fShoe.middleName+"-Out";
                 list1.Add(name);
             }
             if (bShoe.middleRight){
-                string name = bShoe.objectName + GlobalVariables.currentShoe.heightOfHeels + "SideRight" + fShoe.middleName;
+                string name = fShoe.objectName + GlobalVariables.currentShoe.heightOfHeels + "SideRight" + fShoe.middleName + "-Out";
                 list2.Add(name);
             }
             if (bShoe.middleLeft){
-                string name = bShoe.objectName + GlobalVariables.currentShoe.heightOfHeels + "SideLeft" + fShoe.middleName;
+                string name = fShoe.objectName + GlobalVariables.currentShoe.heightOfHeels + "SideLeft" + fShoe.middleName + "-Out";
                 list2.Add(name);
             }
             List<string> result = RemoveSameElements(list1, list2);
