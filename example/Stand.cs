@@ -1,6 +1,8 @@
 // The 3D half of MainMenu: the stand and its camera, the shoe's parts (from Shoes.xml, named as ModelMenager looks them
 // up), the decorations (from Decorations.xml), the material cards, and the other roots the scripts find by name.
-// The shoe stands at (-4000, 0, -11.6), where the scripts put the camera's focus; the camera looks at it from +z.
+// The shoe stands at (-4000, 0, -11.6), where the scripts put the camera's focus; the camera looks at it from -z
+// (toward +z, as the scripts' turns toward the camera assume). The shoe is modelled with its toe at -x and the side the
+// player sees at +z: RotationHolder and the showcase's copies turn it by 180 degrees.
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
@@ -44,7 +46,7 @@ public static partial class Scenes {
 
 		GameObject holderCamera = Child (stand, "HolderCamera");
 		holderCamera.transform.localPosition = new Vector3 (-4000, 0.5f, -11.6f);
-		holderCamera.transform.localRotation = Quaternion.Euler (10, 180, 0);
+		holderCamera.transform.localRotation = Quaternion.Euler (10, 0, 0);
 		// The surface a rotating drag starts on: behind the shoe, facing the camera, over the middle of the screen.
 		GameObject surface = Child (holderCamera, "Stand");
 		surface.layer = StandLayer;
@@ -64,6 +66,7 @@ public static partial class Scenes {
 
 		GameObject rotationHolder = Child (stand, "RotationHolder");
 		rotationHolder.transform.localPosition = new Vector3 (-4000, 0, -11.6f);
+		rotationHolder.transform.localRotation = Quaternion.Euler (0, 180, 0);
 		rotationHolder.AddComponent<RotationOfModel> ();
 		GameObject shadow = Child (rotationHolder, "Shadow");
 		shadow.transform.localPosition = new Vector3 (0, 0.2f, 0);
@@ -86,10 +89,12 @@ public static partial class Scenes {
 		Child (centers, "CentarOfFrontShoe").transform.localPosition = Layout["upper"][0];
 		Child (centers, "CentarOfFrontSole").transform.localPosition = Layout["sole"][0];
 
-		// The showcase's pair (BuildMode4): copies of the shoe to the left and the right (the camera looks from +z: +x is left).
+		// The showcase's pair (BuildMode4): copies of the shoe to the left and the right (the camera looks from -z: +x is right),
+		// turned as RotationHolder.
 		foreach (string side in new string[] { "Left", "Right" }) {
 			GameObject copy = Child (stand, "Shoes" + side + "Copy");
-			copy.transform.localPosition = new Vector3 (side == "Left" ? -3999.5f : -4000.5f, 0, -11.6f);
+			copy.transform.localPosition = new Vector3 (side == "Left" ? -4000.5f : -3999.5f, 0, -11.6f);
+			copy.transform.localRotation = Quaternion.Euler (0, 180, 0);
 			Child (copy, "Shoe" + side);
 			Child (copy, "Access" + side);
 		}
@@ -101,8 +106,8 @@ public static partial class Scenes {
 		string[] surfaces = { "Floor", "Wall" };
 		for (int i = 0; i < surfaces.Length; i++) {
 			GameObject go = Child (room, surfaces[i]);
-			go.transform.localPosition = i == 0 ? new Vector3 (0, 0.19f, 0) : new Vector3 (0, 1, -2);
-			go.AddComponent<MeshFilter> ().sharedMesh = Quad (new Vector3 (6, i == 0 ? 0 : 4, i == 0 ? 6 : 0), i == 0 ? Vector3.up : Vector3.forward);
+			go.transform.localPosition = i == 0 ? new Vector3 (0, 0.19f, 0) : new Vector3 (0, 1, 2);
+			go.AddComponent<MeshFilter> ().sharedMesh = Quad (new Vector3 (6, i == 0 ? 0 : 4, i == 0 ? 6 : 0), i == 0 ? Vector3.up : Vector3.back);
 			Material m = NewMaterial (surfaces[i], "Standard");
 			m.SetColor ("_Color", Color.white);
 			m.SetColor ("_SpecColor", new Color (0.5f, 0.5f, 0.5f, 1));
@@ -332,8 +337,8 @@ public static partial class Scenes {
 	static void BuildOthers (GameObject nativeAdButton) {
 		Root ("Glitter").AddComponent<ParticleSystem> ();
 		GameObject glow = Root ("Glow");
-		glow.transform.position = new Vector3 (-4000, 0.5f, -11.8f);
-		glow.AddComponent<MeshFilter> ().sharedMesh = Quad (new Vector3 (1.5f, 1.5f, 0), Vector3.forward);
+		glow.transform.position = new Vector3 (-4000, 0.5f, -11.4f);
+		glow.AddComponent<MeshFilter> ().sharedMesh = Quad (new Vector3 (1.5f, 1.5f, 0), Vector3.back);
 		MeshRenderer glowRenderer = glow.AddComponent<MeshRenderer> ();
 		glowRenderer.sharedMaterial = NewMaterial ("Glow", "ShoeStudio/Glow");
 		glowRenderer.enabled = false;
@@ -373,8 +378,8 @@ public static partial class Scenes {
 		return m;
 	}
 
-	// A box, one sub-mesh per material: the first on the face toward +z (the camera), the others shared out over the
-	// remaining faces.
+	// A box, one sub-mesh per material: the first on the face toward +z (the camera, once RotationHolder turns it), the
+	// others shared out over the remaining faces.
 	static Mesh Box (Vector3 center, Vector3 size, int materials) {
 		Vector3 half = size * 0.5f;
 		Vector3[] faces = { Vector3.forward, Vector3.back, Vector3.up, Vector3.down, Vector3.right, Vector3.left };
