@@ -25,7 +25,7 @@ public class ControlTests {
 	};
 
 	static float Turn (Game game) {
-		return Vector3.Angle (Vector3.forward, game.Find (Rotation).transform.forward);
+		return Vector3.Angle (Vector3.back, game.Find (Rotation).transform.forward);
 	}
 
 	static float Tilt (Game game) {

@@ -50,6 +50,22 @@ public class DecorationTests {
 		return names.ToArray ();
 	}
 
+	// How far (degrees, seen from above) a decoration is turned away from the camera about the shoe's turning axis.
+	static float FromCamera (Game game, Transform decoration) {
+		Vector3 axis = game.Find ("ShoeStandScene/RotationHolder").transform.position;
+		Vector3 a = decoration.position - axis, b = game.Find (Game.Camera).transform.position - axis;
+		a.y = b.y = 0;
+		return Vector3.Angle (a, b);
+	}
+
+	// How much nearer the camera the toe is than the counter (the shoe's front turned toward the player when positive).
+	static float ToeForward (Game game) {
+		const string Parts = "ShoeStandScene/RotationHolder/Shoes/HighHeels/RegularHighHeelsGroup/";
+		Vector3 camera = game.Find (Game.Camera).transform.position;
+		return Vector3.Distance (camera, game.Get<Renderer> (Parts + "Back/PumpHighHeelsBackCounter").bounds.center)
+			- Vector3.Distance (camera, game.Get<Renderer> (Parts + "Front/PumpHighHeelsFrontToe").bounds.center);
+	}
+
 	static bool On (Game game, string path) {
 		return game.Get<Image> (path).enabled;
 	}
@@ -112,12 +128,13 @@ public class DecorationTests {
 			Assert.Equal (7, game.Get<AccessoriesMenager> (Game.Camera).FOV);
 			Assert.True (camera.fieldOfView < 8);
 			Assert.True (Vector3.Angle (camera.transform.forward, stone.position - camera.transform.position) < 1);
+			Assert.True (ToeForward (game) > 0.1f);
 			Assert.Equal ("", game.Errors);
 		}
 	}
 
 	[Fact]
-	public void TapsOffTheAllowedSurfacesPlaceNothingAndTheHeelSurfaceTakesOne () {
+	public void TapsOffTheAllowedSurfacesPlaceNothingAndTheHeelSurfaceTakesOneTurnedToTheCamera () {
 		using (Game game = new Game ()) {
 			NewDesign (game, "regular");
 			game.Run (Menager + "RefreshScrollHolder rhinestones", List + "/RhineStones_2 ScrollItem.onAccessoriesClick");
@@ -134,6 +151,8 @@ public class DecorationTests {
 
 			Tap (game, 533, 432);
 			Assert.Equal (new Dictionary<string, string> { { "StoneRound_0", "PumpHighHeelsBackCounter" } }, Placed ());
+			game.Run ("frames 120");
+			Assert.True (FromCamera (game, game.Find (Created + "/StoneRound_0").transform) < 5);
 			Assert.Equal ("", game.Errors);
 		}
 	}

@@ -32,6 +32,18 @@ public class MaterialTests {
 		return game.Get<Renderer> (Cards + card + "/ThumbTexture/Selected0").enabled;
 	}
 
+	static float Yaw (Game game) {
+		return game.Find ("ShoeStandScene/RotationHolder").transform.eulerAngles.y;
+	}
+
+	// How much nearer the camera the toe is than the counter (the shoe's front turned toward the player when positive).
+	static float ToeForward (Game game) {
+		const string Parts = "ShoeStandScene/RotationHolder/Shoes/HighHeels/RegularHighHeelsGroup/";
+		Vector3 camera = game.Find (Cam).transform.position;
+		return Vector3.Distance (camera, game.Get<Renderer> (Parts + "Back/PumpHighHeelsBackCounter").bounds.center)
+			- Vector3.Distance (camera, game.Get<Renderer> (Parts + "Front/PumpHighHeelsFrontToe").bounds.center);
+	}
+
 	static Color Colour (int id) {
 		return GlobalVariables.dicOfColors[id].color;
 	}
@@ -84,8 +96,12 @@ public class MaterialTests {
 			NewShoe (game, "Metal");
 			Assert.Equal (new[] { 8, 9 }, new[] { CardMaterial (game, 0), CardMaterial (game, 1) });
 			Assert.False (CardShown (game, 2));
+			Assert.InRange (Yaw (game), 225f, 235f);
+			Assert.True (ToeForward (game) > 0.1f);
 
 			Open (game, "Sole");
+			Assert.InRange (Yaw (game), 45f, 55f);
+			Assert.True (ToeForward (game) < -0.1f);
 			Assert.Equal (new[] { 10, 11 }, new[] { CardMaterial (game, 0), CardMaterial (game, 1) });
 			game.Run (Cards + "1/ThumbTexture ScrollItem.SetMaterial", Colors + "DiffuseColor_7 ScrollItem.onColorClick");
 
