@@ -17,13 +17,6 @@ public class ControlTests {
 	const string Shop = Game.Canvas + "/InAppAndroid";
 	const string Money = Game.Canvas + "/Panel/Panel1/HolderMoneyAndroid/Image/Text";
 
-	static readonly string[] NewDesign = {
-		Cam + " ModelMenager.SetTypeOfShoes regular",
-		Cam + " ModelMenager.SetHeightOfHeels HighHeels",
-		Cam + " MaterialMenager.ResetMaterials",
-		Cam + " ModelMenager.ResetSelection"
-	};
-
 	static float Turn (Game game) {
 		return Vector3.Angle (Vector3.back, game.Find (Rotation).transform.forward);
 	}
@@ -53,7 +46,7 @@ public class ControlTests {
 	[Fact]
 	public void DragOnTheStandTurnsAndTiltsTheModelAndTheResetsPutItBack () {
 		using (Game game = new Game ()) {
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			Quaternion model = game.Find (Rotation).transform.rotation;
 			Quaternion holder = game.Find (Holder).transform.rotation;
 			Vector3 camera = game.Find (Cam).transform.position;
@@ -78,7 +71,7 @@ public class ControlTests {
 	[Fact]
 	public void PressOffTheStandOrOnAScrollListTurnsNothing () {
 		using (Game game = new Game ()) {
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			game.Run (Game.Canvas + " MenuManager.ShowMenu " + Parts, Cam + " ModelMenager.DisableRotationOfModel true");
 			game.Run ("mouse down 640 400", "mouse drag 700 400", "mouse up 700 400");
 			float turned = Turn (game);
@@ -100,7 +93,7 @@ public class ControlTests {
 	[Fact]
 	public void TiltStaysWithinItsBounds () {
 		using (Game game = new Game ()) {
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			game.Run (Cam + " ModelMenager.DisableRotationOfModel true");
 			for (int i = 0; i < 3; i++) Drag (game, 640, 590, 20, -30);
 			Assert.InRange (Tilt (game), 64f, 70f);
@@ -113,7 +106,7 @@ public class ControlTests {
 	[Fact]
 	public void ZoomEasesTheCameraToTheFocusedPart () {
 		using (Game game = new Game ()) {
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			Camera camera = game.Get<Camera> (Cam);
 			Transform backShoe = game.Find (Rotation + "/Centers/CentarOfBackShoe").transform;
 			Assert.Equal (28f, camera.fieldOfView, 1);
@@ -141,12 +134,12 @@ public class ControlTests {
 	[Fact]
 	public void ZoomTakesTheDecorationsAndTheBootsFieldOfView () {
 		using (Game game = new Game ()) {
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			game.Run (Cam + " AccessoriesMenager.SetModelFocus false");
 			Assert.Equal (7f, ZoomTo (game, true), 0);
 			Assert.Equal (28f, ZoomTo (game, false), 0);
 
-			game.Run (Cam + " ModelMenager.SetTypeOfShoes boots", Cam + " ModelMenager.SetHeightOfHeels HighHeels", Cam + " MaterialMenager.ResetMaterials", Cam + " ModelMenager.ResetSelection");
+			game.NewDesign ("boots", "HighHeels");
 			game.Run (Cam + " AccessoriesMenager.SetModelFocus true");
 			Assert.Equal (32f, ZoomTo (game, true), 0);
 			Assert.Equal (40f, ZoomTo (game, false), 0);
@@ -157,7 +150,7 @@ public class ControlTests {
 	[Fact]
 	public void CmsCallbacksDoWhatTheySayAndAndroidIsAbsent () {
 		using (Game game = new Game ()) {
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			game.Run ("ZenvirixCMS ZenvirixCMS.onCMSReady true", "ZenvirixCMS ZenvirixCMS.ValueFromServer a#dailyReward#5",
 				"ZenvirixCMS ZenvirixCMS.CurrentTime 10.12.2026 10:00:00", "ZenvirixCMS ZenvirixCMS.BannerAlert Ready",
 				"ZenvirixCMS ZenvirixCMS.PriceInApp unlockAll#2.99$", "ZenvirixCMS ZenvirixCMS.InAppPurchased RemoveAds",
@@ -208,7 +201,7 @@ public class ControlTests {
 			Assert.Equal (0, game.Find ("FacebookNativeManager").transform.childCount);
 			Assert.All (holders, h => Assert.Equal (0, h.transform.childCount));
 
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			game.Run (Parts + "/Next Button.onClick");
 			Assert.Contains ("poolOfBtns.Count 0", game.Output);
 			Assert.True (Shows (game, ColorList + "/DiffuseColor_5"));
@@ -220,7 +213,7 @@ public class ControlTests {
 	[Fact]
 	public void UnlockAllOpensTheShopAndOnlyAPurchaseUnlocks () {
 		using (Game game = new Game ()) {
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			game.Run (Parts + "/Next Button.onClick", "frames 60");
 			Assert.Equal ("10", game.Text (ColorList + "/DiffuseColor_3/Price/Text"));
 
@@ -262,7 +255,7 @@ public class ControlTests {
 	[Fact]
 	public void CancellingTheUnlockAlertGoesBackAndUnlocksNothing () {
 		using (Game game = new Game ()) {
-			game.Run (NewDesign);
+			game.NewDesign ("regular", "HighHeels");
 			game.Run (Parts + "/Next Button.onClick", ColorList + "/Image Button.onClick", Alert + "/Cancel Button.onClick");
 			Assert.True (IsOpen (game, Colors));
 			Assert.False (IsOpen (game, Alert));

@@ -15,11 +15,8 @@ public class DecorationTests {
 
 	// A new design of that type on high heels, with the decorations menu shown.
 	static void NewDesign (Game game, string type) {
-		game.Run (Game.Camera + " ModelMenager.SetTypeOfShoes " + type,
-			Game.Camera + " ModelMenager.SetHeightOfHeels HighHeels",
-			Game.Camera + " MaterialMenager.ResetMaterials",
-			Game.Camera + " ModelMenager.ResetSelection",
-			Game.Canvas + " MenuManager.ShowMenu " + Menu);
+		game.NewDesign (type, "HighHeels");
+		game.Run (Game.Canvas + " MenuManager.ShowMenu " + Menu);
 	}
 
 	// The free round rhinestone picked, placing switched on.

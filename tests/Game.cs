@@ -45,6 +45,12 @@ public class Game : IDisposable {
 		foreach (string line in lines) Host.Run (line);
 	}
 
+	// A new design: the type and heels chosen, the default materials, the type's first parts.
+	public void NewDesign (string type, string heels) {
+		Run (Camera + " ModelMenager.SetTypeOfShoes " + type, Camera + " ModelMenager.SetHeightOfHeels " + heels,
+			Camera + " MaterialMenager.ResetMaterials", Camera + " ModelMenager.ResetSelection");
+	}
+
 	public GameObject Find (string path) {
 		return Host.Find (path);
 	}

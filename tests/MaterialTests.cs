@@ -11,8 +11,8 @@ public class MaterialTests {
 
 	// A new regular shoe on high heels, with the part's materials open (and the frames its turn takes).
 	static void NewShoe (Game game, string part) {
-		game.Run (Cam + " ModelMenager.SetTypeOfShoes regular", Cam + " ModelMenager.SetHeightOfHeels HighHeels",
-			Cam + " MaterialMenager.ResetMaterials", Cam + " ModelMenager.ResetSelection", Cam + " ModelMenager.SetRefresh true");
+		game.NewDesign ("regular", "HighHeels");
+		game.Run (Cam + " ModelMenager.SetRefresh true");
 		Open (game, part);
 	}
 

@@ -13,13 +13,9 @@ public class SaveLoadTests {
 	const string Toe = Stand + "Shoes/HighHeels/RegularHighHeelsGroup/Front/PumpHighHeelsFrontToe";
 	const string Ribbon = Stand + "Decorations/Created/RibbonBow_0";
 
-	static void NewDesign (Game game, string type, string heels) {
-		game.Run (Cam + " ModelMenager.SetTypeOfShoes " + type, Cam + " ModelMenager.SetHeightOfHeels " + heels, Cam + " MaterialMenager.ResetMaterials", Cam + " ModelMenager.ResetSelection");
-	}
-
 	// A regular pair on high heels, a ribbon on the toe, the upper in material 1 with colour pair 2.
 	static void Design (Game game) {
-		NewDesign (game, "regular", "HighHeels");
+		game.NewDesign ("regular", "HighHeels");
 		game.Run (Menu + "BuildMode3.5", Cam + " AccessoriesMenager.RefreshScrollHolder ribbons",
 			Game.Canvas + "/BuildMode3.5/SCROLLholder/ScrollMesh/Scroll/Ribbons_0 ScrollItem.onAccessoriesClick",
 			Cam + " AccessoriesMenager.DisableAccessoriesSelection false", "mouse down 735 308", "mouse up 735 308",
@@ -162,7 +158,7 @@ public class SaveLoadTests {
 	[Fact]
 	public void PhotoWritesTheSharesShowsTheShotAndOpensTheSharePanel () {
 		using (Game game = new Game ()) {
-			NewDesign (game, "regular", "HighHeels");
+			game.NewDesign ("regular", "HighHeels");
 			game.Run (Menu + "BuildMode4", "frames 30", Cam + " ModelMenager.GetCurrentScreen");
 
 			Sprite shot = game.Get<Image> (Game.Canvas + "/BuildMode4/SharePicture/Photo/Image1").sprite;
@@ -180,10 +176,10 @@ public class SaveLoadTests {
 	[Fact]
 	public void IdsCountUpAcrossSavesAndRestarts () {
 		using (Game game = new Game ()) {
-			NewDesign (game, "sandals", "KittenHeels");
+			game.NewDesign ("sandals", "KittenHeels");
 			Save (game, 2);
 			game.Restart ();
-			NewDesign (game, "sandals", "KittenHeels");
+			game.NewDesign ("sandals", "KittenHeels");
 			Save (game);
 
 			Assert.Equal (new[] { 1, 2, 3 }, Saved (game));
@@ -195,7 +191,7 @@ public class SaveLoadTests {
 	[Fact]
 	public void DeletingRemovesASavedDesignAndHidesTheShippedOneFromThenOn () {
 		using (Game game = new Game ()) {
-			NewDesign (game, "regular", "HighHeels");
+			game.NewDesign ("regular", "HighHeels");
 			Save (game, 2);
 			OpenLoad (game);
 			game.Run (Grid + "/Panel/Button_-1/Delete Button.onClick", Grid + "/Panel/Button_1/Delete Button.onClick");
@@ -216,7 +212,7 @@ public class SaveLoadTests {
 	[Fact]
 	public void LoadingTheShippedDesignThenASavedBootWithoutDecorations () {
 		using (Game game = new Game ()) {
-			NewDesign (game, "boots", "MediumHeels");
+			game.NewDesign ("boots", "MediumHeels");
 			Save (game);
 			OpenLoad (game);
 			game.Run (Grid + "/Panel/Button_-1 Button.onClick", "frames 30");
@@ -239,7 +235,7 @@ public class SaveLoadTests {
 	[Fact]
 	public void TheLoadGridLoadsTheThumbnailsInViewAsItScrolls () {
 		using (Game game = new Game ()) {
-			NewDesign (game, "regular", "HighHeels");
+			game.NewDesign ("regular", "HighHeels");
 			Save (game, 5);
 			OpenLoad (game);
 			string[] buttons = Buttons (game);
