@@ -145,6 +145,35 @@ public class MaterialTests {
 	}
 
 	[Fact]
+	public void TappingAPricedCardBuysItsMaterialOrSendsToTheShop () {
+		const string Price = Cards + "4/ThumbTexture/Price";
+		using (Game game = new Game ()) {
+			NewShoe (game, "Outside");
+			Assert.Equal ("30", game.Get<TextMesh> (Price + "/Text").text);
+			game.Run (Cam + " ModelMenager.AddMoney -980", "mouse down 930 86", "mouse up 930 86");
+
+			Assert.True (game.Get<Menu> (Game.Canvas + "/InAppAndroid").IsOpen);
+			Assert.Equal ("20", game.Text (Money));
+			Assert.Equal (0, GlobalVariables.currentShoe.outsideValues.id);
+			Assert.True (game.Find (Price).activeSelf);
+
+			game.Run (Cam + " ModelMenager.AddMoney 980", "mouse down 930 86", "mouse up 930 86");
+
+			Assert.Equal ("970", game.Text (Money));
+			Assert.Equal (4, GlobalVariables.currentShoe.outsideValues.id);
+			Assert.False (game.Find (Price).activeSelf);
+
+			game.Restart ();
+			NewShoe (game, "Outside");
+			Assert.False (game.Find (Price).activeSelf);
+			game.Run ("mouse down 930 86", "mouse up 930 86");
+			Assert.Equal ("970", game.Text (Money));
+			Assert.Equal (4, GlobalVariables.currentShoe.outsideValues.id);
+			Assert.Equal ("", game.Errors);
+		}
+	}
+
+	[Fact]
 	public void AColourPairIsAppliedSelectedAndSwapped () {
 		using (Game game = new Game ()) {
 			NewShoe (game, "Outside");

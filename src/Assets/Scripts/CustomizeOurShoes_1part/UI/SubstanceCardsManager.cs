@@ -68,7 +68,12 @@ public class SubstanceCardsManager : MonoBehaviour {
 		} else if (pressed && Input.GetMouseButtonUp (0)) {
 			pressed = false;
 			if (!dragging && pressedCard != null) {
-				pressedCard.loadItem.GetComponent<ScrollItem> ().SetMaterial ();
+				ScrollItem item = pressedCard.loadItem.GetComponent<ScrollItem> ();
+				GameObject price = pressedCard.transform.GetChild (0).FindChild ("Price").gameObject;
+				if (!price.activeSelf || SaveMenager.BuyItem (item.currentMaterial.id, item.currentMaterial.price, "mat")) {
+					price.SetActive (false);
+					item.SetMaterial ();
+				}
 			}
 		}
 	}

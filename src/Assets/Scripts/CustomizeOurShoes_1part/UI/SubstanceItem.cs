@@ -16,6 +16,7 @@ public class SubstanceItem : MonoBehaviour {
 		Transform card = transform.parent.GetChild (0);
 		bool showPrice = material.price != 0 && !SaveMenager.purchasedMaterials.Contains (material.id) && !GlobalVariables.unlockAll;
 		card.FindChild ("Price").gameObject.SetActive (showPrice);
+		card.FindChild ("Price").GetChild (0).GetComponent<TextMesh> ().text = material.price.ToString ();
 		card.FindChild ("PriceIOS").gameObject.SetActive (false);
 
 		GetComponent<ScrollItem> ().SetMaterial (material);
