@@ -253,6 +253,24 @@ public class ControlTests {
 	}
 
 	[Fact]
+	public void UnlockAllIsKeptAfterARestart () {
+		using (Game game = new Game ()) {
+			game.Restart ();
+			game.NewDesign ("regular", "HighHeels");
+			game.Run (Game.Canvas + " MenuManager.ShowMenu " + Parts, Parts + "/Next Button.onClick", "frames 60");
+			Assert.True (Shows (game, ColorList + "/DiffuseColor_3/Price"));
+
+			game.Run ("ZenvirixCMS ZenvirixCMS.InAppPurchased unlockAll");
+			game.Restart ();
+			game.NewDesign ("regular", "HighHeels");
+			game.Run (Game.Canvas + " MenuManager.ShowMenu " + Parts, Parts + "/Next Button.onClick", "frames 60");
+
+			Assert.False (Shows (game, ColorList + "/DiffuseColor_3/Price"));
+			Assert.Equal ("", game.Errors);
+		}
+	}
+
+	[Fact]
 	public void CancellingTheUnlockAlertGoesBackAndUnlocksNothing () {
 		using (Game game = new Game ()) {
 			game.NewDesign ("regular", "HighHeels");

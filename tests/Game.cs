@@ -25,7 +25,14 @@ public class Game : IDisposable {
 		Directory.CreateDirectory (data);
 		Environment.SetEnvironmentVariable ("SHOESTUDIO_DATA", data);
 		FB.TestReset ();
-		// What a new process would start with: the game keeps these in statics.
+		Console.SetOut (output);
+		Console.SetError (errors);
+		NewProcess ();
+		Host.Start ();
+	}
+
+	// What a new process would start with: the game keeps these in statics.
+	static void NewProcess () {
 		GlobalVariables.unlockAll = false;
 		GlobalVariables.unlockAll4Ever = false;
 		GlobalVariables.disableGUI = false;
@@ -33,9 +40,6 @@ public class Game : IDisposable {
 		Input.TurnOnUserInteraction ();
 		ZenvirixCMS.cmsReady = false;
 		ZenvirixCMS.bannerReady = false;
-		Console.SetOut (output);
-		Console.SetError (errors);
-		Host.Start ();
 	}
 
 	public string Output { get { return output.ToString (); } }
@@ -65,6 +69,7 @@ public class Game : IDisposable {
 
 	public void Restart () {
 		Host.Quit ();
+		NewProcess ();
 		Host.Start ();
 	}
 

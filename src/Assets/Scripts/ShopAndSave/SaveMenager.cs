@@ -50,6 +50,8 @@ public static class SaveMenager {
 		purchasedModels = new List<int>();
 		purchasedMaterials = new List<int>();
 		purchasedColors = new List<int>();
+		GlobalVariables.unlockAll4Ever = PlayerPrefs.GetString("UnlockAll") == "true";
+		GlobalVariables.unlockAll = GlobalVariables.unlockAll4Ever || PlayerPrefs.GetString(myUser+"_UnlockAll") == "true";
 			
 		string[] arrText;
 		if(PlayerPrefs.HasKey(myUser+"_acc")){
