@@ -223,7 +223,8 @@ public static partial class Scenes {
 		lm.saveObj = Btn (show, "Save", Left (0), "SAVE", modelMenager, "SaveCurrentDesign");
 		lm.share1Obj = Btn (show, "Share", Left (1), "SHARE", modelMenager, "GetCurrentScreen");
 		lm.mainMenuObj = Btn (show, "MainMenu", Left (2), "MAIN MENU", menuManager, "ShowMenu", mainMenu.GetComponent<Menu> ());
-		BackButton (show, decorations);
+		b = BackButton (show, decorations);
+		Call (b, accessoriesMenager, "DisableAccessoriesSelection", false);
 		menuManager.nativeHolderShare = NativeHolder (show);
 
 		// Load: the saved designs
