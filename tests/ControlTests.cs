@@ -240,7 +240,7 @@ public class ControlTests {
 			Assert.Equal (1, game.Get<AccessoriesMenager> (Cam).idOfAccessories);
 			Assert.False (Shows (game, DecorationList + "/Ribbons_1/Buy"));
 
-			game.Run (Game.Canvas + "/BuildMode1.5/HighHeels Button.onClick", Parts + "/FrontShoe Button.onClick");
+			game.Run (Game.Open ("BuildMode1.5"), Game.Canvas + "/BuildMode1.5/HighHeels Button.onClick", Parts + "/FrontShoe Button.onClick");
 			Assert.False (Shows (game, PartList + "/Button_9/Price"));
 			game.Run (PartList + "/Button_9 Button.onClick");
 			Assert.True (game.Get<Renderer> (Rotation + "/Shoes/HighHeels/RegularHighHeelsGroup/Front/CourtHighHeelsFrontToe").enabled);
@@ -257,13 +257,13 @@ public class ControlTests {
 		using (Game game = new Game ()) {
 			game.Restart ();
 			game.NewDesign ("regular", "HighHeels");
-			game.Run (Game.Canvas + " MenuManager.ShowMenu " + Parts, Parts + "/Next Button.onClick", "frames 60");
+			game.Run (Parts + "/Next Button.onClick", "frames 60");
 			Assert.True (Shows (game, ColorList + "/DiffuseColor_3/Price"));
 
 			game.Run ("ZenvirixCMS ZenvirixCMS.InAppPurchased unlockAll");
 			game.Restart ();
 			game.NewDesign ("regular", "HighHeels");
-			game.Run (Game.Canvas + " MenuManager.ShowMenu " + Parts, Parts + "/Next Button.onClick", "frames 60");
+			game.Run (Parts + "/Next Button.onClick", "frames 60");
 
 			Assert.False (Shows (game, ColorList + "/DiffuseColor_3/Price"));
 			Assert.Equal ("", game.Errors);

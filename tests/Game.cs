@@ -49,10 +49,15 @@ public class Game : IDisposable {
 		foreach (string line in lines) Host.Run (line);
 	}
 
-	// A new design: the type and heels chosen, the default materials, the type's first parts.
+	// A new design: the type and heels chosen, the default materials, the type's first parts, and the parts' menu open.
 	public void NewDesign (string type, string heels) {
 		Run (Camera + " ModelMenager.SetTypeOfShoes " + type, Camera + " ModelMenager.SetHeightOfHeels " + heels,
-			Camera + " MaterialMenager.ResetMaterials", Camera + " ModelMenager.ResetSelection");
+			Camera + " MaterialMenager.ResetMaterials", Camera + " ModelMenager.ResetSelection", Open ("BuildMode2"));
+	}
+
+	// The line that opens that menu, as the button that leads to it does.
+	public static string Open (string menu) {
+		return Canvas + " MenuManager.ShowMenu " + Canvas + "/" + menu;
 	}
 
 	public GameObject Find (string path) {

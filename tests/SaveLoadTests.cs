@@ -30,7 +30,7 @@ public class SaveLoadTests {
 	}
 
 	static void OpenLoad (Game game) {
-		game.Run (Game.Canvas + "/MainMenu/Load Button.onClick", "frames 5");
+		game.Run (Menu + "MainMenu", Game.Canvas + "/MainMenu/Load Button.onClick", "frames 5");
 	}
 
 	static string[] Buttons (Game game) {

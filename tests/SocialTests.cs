@@ -214,7 +214,7 @@ public class SocialTests {
 			AudioSource click = game.Get<AudioSource> ("AudioSources/Button");
 			LanguageManager language = game.Get<LanguageManager> (Game.Canvas);
 			Assert.Equal ("SOUND OFF", game.Text (Sound + "/Text"));
-			game.Run (Game.Canvas + "/MainMenu/Options Button.onClick");
+			game.Run (Claim, Game.Canvas + "/MainMenu/Options Button.onClick");
 			Assert.False (click.isPlaying);
 
 			game.Run (Sound + " Button.onClick");
@@ -258,7 +258,8 @@ public class SocialTests {
 				Assert.All (Texts (language), t => Assert.Same (font, t.font));
 			}
 
-			game.Run (Game.Canvas + "/Options/Background/MenuHolder/MenuGrid/Languages/SCROLLholder/ScrollLanguages/Scroll/Germany Button.onClick");
+			game.Run (Claim, Game.Canvas + "/MainMenu/Options Button.onClick",
+				Game.Canvas + "/Options/Background/MenuHolder/MenuGrid/Languages/SCROLLholder/ScrollLanguages/Scroll/Germany Button.onClick");
 			game.Restart ();
 			language = game.Get<LanguageManager> (Game.Canvas);
 			Assert.Equal ("Germany", PlayerPrefs.GetString ("choosenLanguage"));
