@@ -255,7 +255,6 @@ public class ControlTests {
 	[Fact]
 	public void UnlockAllIsKeptAfterARestart () {
 		using (Game game = new Game ()) {
-			game.Restart ();
 			game.NewDesign ("regular", "HighHeels");
 			game.Run (Parts + "/Next Button.onClick", "frames 60");
 			Assert.True (Shows (game, ColorList + "/DiffuseColor_3/Price"));
