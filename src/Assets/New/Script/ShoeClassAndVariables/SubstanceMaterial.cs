@@ -60,6 +60,11 @@ public class SubstanceMaterial : ItemForBuying
 			colorIds.Add(item.id);
 		}
 		
+		foreach(MaterialColorCombination item in GlobalVariables.listOfColorCombinations)
+		{ 
+			textures.Add(item.id);
+		}
+		
 		price = UnityEngine.Random.Range(0,100);
 		
 		shininess = UnityEngine.Random.Range(0f,1f);
