@@ -64,6 +64,11 @@ public class ControlTests {
 			Assert.True (Quaternion.Angle (model, game.Find (Rotation).transform.rotation) < 0.01f);
 			Assert.True (Quaternion.Angle (holder, game.Find (Holder).transform.rotation) < 0.01f);
 			Assert.True (Vector3.Distance (camera, game.Find (Cam).transform.position) < 0.001f);
+
+			// A small upward drag tilts once; holding still then tilts no more.
+			game.Run ("mouse down 640 400", "mouse drag 640 405", "frames 30");
+			Assert.Equal (9.5f, Tilt (game), 1);
+			game.Run ("mouse up 640 405");
 			Assert.Equal ("", game.Errors);
 		}
 	}

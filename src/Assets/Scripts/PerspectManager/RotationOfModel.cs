@@ -48,6 +48,7 @@ public class RotationOfModel : MonoBehaviour {
 				if(fCurrentDirection - fStartDirection < 70 && fCurrentDirection - fStartDirection > 6){
 					target.transform.Rotate(-fStartDirection, 0f, 0f);
 				}
+				lastPositionOfMouse.y = Input.mousePosition.y;
 			}
 
 			if(Input.GetMouseButton(0) && Vector2.Distance(lastPositionOfMouse,Input.mousePosition) > Screen.width / 200 ){
