@@ -247,6 +247,11 @@ public class MaterialTests {
 			Assert.Equal (new object[] { 20, 11, 11, false, 2f, 1f }, new object[] { wood.price, wood.idOfDiffuseTexture, wood.idOfNormalTexture, wood.oneColor, wood.diffuseTextureTileX, wood.diffuseTextureTileY });
 			Assert.Equal (0.3f, wood.shininess, 3);
 			Assert.Equal (13, GlobalVariables.listOfAllMaterials.Count);
+
+			// Saved while reading the saved files, it is read back from them.
+			game.Run ("MatPrice/Save Button.onClick");
+			Parser.ParseMaterialXML ("SavedMaterials");
+			Assert.Equal (14, GlobalVariables.listOfAllMaterials.Count);
 			Assert.Equal ("", game.Errors);
 		}
 	}

@@ -790,7 +790,7 @@ public static class Parser
 		if (GameObject.Find ("UiCanvasMainMenu").GetComponent<MenuManager> ().READ_FROM_PROJECT_XML) {
 			curSavedPath = Path.Combine (Parser.GetDataPath(), "savedXML/" + nameOfFIle + ".xml");
 		} else {
-			curSavedPath = Path.Combine (Application.dataPath, "savedXML/" + nameOfFIle + ".xml");
+			curSavedPath = Path.Combine (Parser.GetDataPath(), "savedXML/" + nameOfFIle + ".xml");
 		}
 		return curSavedPath;
 	}
