@@ -257,6 +257,7 @@ public class MaterialMenager : MonoBehaviour
                         break;
 
 					default:
+						newMatList.Add (model.GetComponent<Renderer>().sharedMaterials[i]);
 						break;
 
 				}
@@ -344,10 +345,10 @@ public class MaterialMenager : MonoBehaviour
 			}
 			newMaterial.diffuseTextureTileX = tmpMat.mainTextureScale.x;
 			newMaterial.diffuseTextureTileY = tmpMat.mainTextureScale.y;
+			newMaterial.idOfCombination = GlobalVariables.currentShoe.ReturnMaterial (GlobalVariables.currentShoe.currentMaterialName).idOfCombination;
 			GlobalVariables.listOfAllMaterials.Add (newMaterial);
 			Parser.SaveMaterialXML ("SavedMaterials");
 			this.groupName = String.Empty;
-			newMaterial.idOfCombination = GlobalVariables.currentShoe.ReturnMaterial (GlobalVariables.currentShoe.currentMaterialName).idOfCombination;
 			UpdateMaterilasForPreview (newMaterial.idOfCombination);
 			RefreshMaterialScrollHolder (newMaterial.groupName);
 			Debug.Log ("SAVED MATERIAL AND COLOR ID = " + newMaterial.id);
@@ -821,11 +822,11 @@ public class MaterialMenager : MonoBehaviour
 		{
 			accessoriesMenagerScript.idOfAccessories = -1;
 			accessoriesMenagerScript.playedTutorial = false;
-			GlobalVariables.currentShoe.refToOriginalModels.Clear ();
 
 			SubstanceMaterial substanceMaterial = new SubstanceMaterial ();
 			if (GlobalVariables.currentShoe != null)
 			{
+				GlobalVariables.currentShoe.refToOriginalModels.Clear ();
 
 				substanceMaterial = GlobalVariables.listOfMaterialsForMetal [0];
 				substanceMaterial.idOfCombination = -5;
