@@ -169,6 +169,10 @@ public class SaveLoadTests {
 			Assert.True (game.Find (Game.Canvas + "/Panel").activeSelf);
 			Assert.True (game.Find (Game.Canvas + "/BuildMode4/Save").activeSelf);
 			Assert.False (game.Find (Game.Canvas + "/WaterMark").activeSelf);
+
+			// A second photo lets the first one's full-screen texture go.
+			game.Run (Cam + " ModelMenager.GetCurrentScreen");
+			Assert.True (shot.texture == null);
 			Assert.Equal ("", game.Errors);
 		}
 	}

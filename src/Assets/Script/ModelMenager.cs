@@ -282,6 +282,7 @@ public class ModelMenager : MonoBehaviour {
 		if (image != null) {
 			Image renderer = image.GetComponent<Image> ();
 			if (renderer.sprite != null) {
+				Destroy (renderer.sprite.texture);
 				Destroy (renderer.sprite);
 				Destroy (texForShare);
 			}
@@ -650,6 +651,7 @@ public class ModelMenager : MonoBehaviour {
 
 	public void RefreshScrollHolderForParts(string partOfShoe)
 	{
+		string lastPartOfShoe = this.partOfShoe;
 		if (this.partOfShoe == string.Empty || refresh || this.partOfShoe != partOfShoe) {
 			this.partOfShoe = partOfShoe;
 			RefreshScrollHolder ();
@@ -657,9 +659,9 @@ public class ModelMenager : MonoBehaviour {
 		}
 
 		MenuManager MenuManagerScript = GameObject.Find ("UiCanvasMainMenu").GetComponent<MenuManager>();
-		if (MenuManagerScript != null && this.partOfShoe != partOfShoe) {
+		if (MenuManagerScript != null && lastPartOfShoe != partOfShoe) {
 			MenuManagerScript.sameButton = true;
-		} else {
+		} else if (MenuManagerScript != null) {
 			MenuManagerScript.sameButton = false;
 		}
 
