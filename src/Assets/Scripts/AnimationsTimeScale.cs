@@ -239,7 +239,7 @@ static class AnimationExtensions
     {
         totalFramesPlay = 250;
         AnimationState _currState = animation[clipName];
-        float numFram = numberOfFrames; 
+        float numFram = Mathf.Abs(numberOfFrames); 
         if(player == 1)
         {
             animSpeed1 = numFram / totalFramesPlay;
@@ -310,6 +310,7 @@ static class AnimationExtensions
             {
                 break;
             }
+            frames = 1;
             if (speedUp)
             {
                 if (counter < 5)
@@ -413,19 +414,19 @@ static class AnimationExtensions
             }
             if (player == 1)
             {
-                leftFrames1 -= animSpeed1;
+                leftFrames1 -= animSpeed1 * step;
             }
             if (player == 2)
             {
-                leftFrames2 -= animSpeed2;
+                leftFrames2 -= animSpeed2 * step;
             }
             if (player == 3)
             {
-                leftFrames3 -= animSpeed3;
+                leftFrames3 -= animSpeed3 * step;
             }
             if (player == 4)
             {
-                leftFrames4 -= animSpeed4;
+                leftFrames4 -= animSpeed4 * step;
             }
 
         }
@@ -450,7 +451,7 @@ static class AnimationExtensions
         float numberOfFrames, float frameCount, bool speedUp, bool doubleSpeed, Action<bool> onComplete, int player)
     {
         AnimationState _currState = animation[clipName];
-        float numFram = numberOfFrames;
+        float numFram = Mathf.Abs(numberOfFrames);
         braker1 = false;
 
         if (player == 2)
@@ -518,6 +519,7 @@ static class AnimationExtensions
             {
                 break;
             }
+            frames = 1;
             if (speedUp)
             {
                 if (counter < 5)
@@ -619,19 +621,19 @@ static class AnimationExtensions
             }
             if (player == 1)
             {
-                leftFrames1 -= animSpeed1;
+                leftFrames1 -= animSpeed1 * step;
             }
             if (player == 2)
             {
-                leftFrames2 -= animSpeed2;
+                leftFrames2 -= animSpeed2 * step;
             }
             if (player == 3)
             {
-                leftFrames3 -= animSpeed3;
+                leftFrames3 -= animSpeed3 * step;
             }
             if (player == 4)
             {
-                leftFrames4 -= animSpeed4;
+                leftFrames4 -= animSpeed4 * step;
             }
         }
 
@@ -714,6 +716,7 @@ static class AnimationExtensions
 
         while (counter < numberOfFrames)
         {
+            frames = 1;
             if (speedUp)
             {
                 if (counter < 5)
@@ -819,19 +822,19 @@ static class AnimationExtensions
             }
             if (player == 1)
             {
-                leftFrames1 -= animSpeed1;
+                leftFrames1 -= animSpeed1 * step;
             }
             if (player == 2)
             {
-                leftFrames2 -= animSpeed2;
+                leftFrames2 -= animSpeed2 * step;
             }
             if (player == 3)
             {
-                leftFrames3 -= animSpeed3;
+                leftFrames3 -= animSpeed3 * step;
             }
             if (player == 4)
             {
-                leftFrames4 -= animSpeed4;
+                leftFrames4 -= animSpeed4 * step;
             }
         }
 
@@ -982,6 +985,10 @@ static class AnimationExtensions
         else
         {
             animation.Play(clipName);
+            while (animation.IsPlaying(clipName))
+                yield return null;
+            if (onComplete != null)
+                onComplete(true);
         }
     }
 
@@ -1016,7 +1023,7 @@ static class AnimationExtensions
                 _timeAtLastFrame = _timeAtCurrentFrame;
                 _progressTime += deltaTime;
 
-                animation.Play();
+                animation.Play(clipName);
                 _currState.normalizedTime = 1 - _progressTime / _currState.length;
                 animation.Sample();
                 animation.Stop();
@@ -1037,6 +1044,16 @@ static class AnimationExtensions
                 yield return new WaitForEndOfFrame();
             }
             yield return null;
+            if (onComplete != null)
+                onComplete(true);
+        }
+        else
+        {
+            animation[clipName].speed = -1;
+            animation[clipName].normalizedTime = 1;
+            animation.Play(clipName);
+            while (animation.IsPlaying(clipName))
+                yield return null;
             if (onComplete != null)
                 onComplete(true);
         }
