@@ -11,6 +11,10 @@ namespace UnityEngine {
 		public void Play () {
 			playing = true;
 		}
+
+		public void Stop () {
+			playing = false;
+		}
 	}
 
 	public sealed class ParticleSystem : Component {

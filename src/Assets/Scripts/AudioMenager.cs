@@ -27,6 +27,7 @@ public class AudioMenager : MonoBehaviour {
         {
             AudioSource audioClip = child.GetComponent<AudioSource>();
             audioClip.playOnAwake = false;
+            audioClip.Stop();
         }
         SetAudioClipsOnELements(UIRoot);
     }

@@ -16,7 +16,7 @@ public class LoadLevelMenager : MonoBehaviour
 	{
         if (async != null && progressBar != null)
         {
-            while (async.progress - progressBar.fillAmount != 0)
+            if (async.progress - progressBar.fillAmount != 0)
             {
                 if (async.progress - progressBar.fillAmount > 0.01f)
                     progressBar.fillAmount += 0.01f;

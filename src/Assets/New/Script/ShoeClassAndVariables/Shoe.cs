@@ -347,7 +347,7 @@ public class Shoe
 				tempRight.transform.localRotation = item.transform.localRotation;
 				tempRight.transform.localScale = item.transform.localScale;
 				
-				this.refToLeftShoeAccess.Add(tempRight);
+				this.refToRightShoeAccess.Add(tempRight);
 			}		
 		}
 
