@@ -312,7 +312,10 @@ public static partial class Scenes {
 			thumb.AddComponent<ScrollItem> ();
 			Flat (thumb, "Selected0", new Vector3 (0, 0, 0.002f), 0.11f, 0.11f, card).GetComponent<Renderer> ().enabled = false;
 			GameObject price = Flat (thumb, "Price", new Vector3 (0, -0.04f, -0.002f), 0.06f, 0.02f, tag);
-			Flat (price, "Text", new Vector3 (0, 0, -0.001f), 0.05f, 0.015f, tag).AddComponent<TextMesh> ();
+			GameObject text = Child (price, "Text");
+			text.transform.localPosition = new Vector3 (0, 0, -0.001f);
+			text.AddComponent<MeshRenderer> ().sharedMaterial = tag;
+			text.AddComponent<TextMesh> ();
 			Flat (thumb, "PriceIOS", new Vector3 (0, -0.04f, -0.002f), 0.06f, 0.02f, tag);
 			c.SetActive (false);
 		}
