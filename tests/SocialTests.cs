@@ -19,6 +19,7 @@ public class SocialTests {
 	const string Sound = Game.Canvas + "/Options/Background/MenuHolder/MenuGrid/BackgroundButton/Sound";
 	const string Popup = Game.Canvas + "/MessagePopup";
 	const string Granted = "{\"data\":[{\"permission\":\"publish_actions\",\"status\":\"granted\"}]}";
+	const string Declined = "{\"data\":[{\"permission\":\"publish_actions\",\"status\":\"declined\"}]}";
 
 	static string Current (Game game) {
 		return game.Get<MenuManager> (Game.Canvas).CurrentMenu.name;
@@ -84,6 +85,16 @@ public class SocialTests {
 			Assert.Contains ("PhotoCallback : {\"id\":\"77\"}", game.Output);
 			Assert.Equal ("IMAGE POSTED", game.Text (Popup + "/Text"));
 			Assert.True (PopupOpen (game));
+
+			// The player declines to let it post: asked once, not again, until the next share.
+			FB.TestApiAnswer ("me/permissions", Declined);
+			FB.TestHoldLogin ();
+			Share (game, "ShareToFacebook");
+			Assert.True (FB.TestAnswerLogin ());
+			Assert.False (FB.TestAnswerLogin ());
+			Share (game, "ShareToFacebook");
+			Assert.True (FB.TestAnswerLogin ());
+			Assert.False (FB.TestAnswerLogin ());
 			Assert.Equal ("", game.Errors);
 		}
 	}

@@ -10,6 +10,8 @@ namespace Facebook {
 		static bool isLoggedIn;
 		static string testUserId;
 		static Dictionary<string, string> testAnswers = new Dictionary<string, string>();
+		static bool testHoldLogin;
+		static FacebookDelegate waitingLogin;
 
 		public static bool IsLoggedIn {
 			get { return isLoggedIn; }
@@ -22,6 +24,14 @@ namespace Facebook {
 		}
 
 		public static void Login (string scope, FacebookDelegate callback) {
+			if (testHoldLogin) {
+				waitingLogin = callback;
+				return;
+			}
+			AnswerLogin(callback);
+		}
+
+		static void AnswerLogin (FacebookDelegate callback) {
 			FBResult result;
 			if (testUserId == null) {
 				result = new FBResult(string.Empty, NotAvailable);
@@ -74,11 +84,29 @@ namespace Facebook {
 			testAnswers[Key(query)] = json;
 		}
 
-		// Back to the start: nobody logged in, Login fails, no API answers.
+		// From now on Login waits for its answer, as its dialog waits for the user, until TestAnswerLogin.
+		public static void TestHoldLogin () {
+			testHoldLogin = true;
+		}
+
+		// Answers the Login that waits, as Login would have; false when none waits.
+		public static bool TestAnswerLogin () {
+			FacebookDelegate callback = waitingLogin;
+			if (callback == null) {
+				return false;
+			}
+			waitingLogin = null;
+			AnswerLogin(callback);
+			return true;
+		}
+
+		// Back to the start: nobody logged in, Login fails at once, no API answers.
 		public static void TestReset () {
 			isLoggedIn = false;
 			testUserId = null;
 			testAnswers.Clear();
+			testHoldLogin = false;
+			waitingLogin = null;
 		}
 	}
 }

@@ -41,6 +41,7 @@ public class FacebookManager : MonoBehaviour {
 
 	public void SharePost(){
 	
+		isAlreadyCallGetPermisson = false;
 		SharePost (true);
 	}
 
@@ -300,7 +301,7 @@ public class FacebookManager : MonoBehaviour {
 					if (rekao && !isAlreadyCallGetPermisson) {
 						isAlreadyCallGetPermisson = true;
 						FB.Login ("publish_actions", LoginCallback);
-					} else {
+					} else if (rekao) {
 						isAlreadyCallGetPermisson = false;
 					}
 
