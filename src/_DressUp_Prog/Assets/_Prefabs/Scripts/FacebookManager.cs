@@ -230,11 +230,11 @@ public class FacebookManager : MonoBehaviour {
 		var canvasUi = GameObject.Find ("UiCanvasMainMenu").gameObject;
 		var sprite = (canvasUi.transform.FindChild ("BuildMode4").FindChild ("SharePicture").FindChild ("Photo").FindChild ("Image1")).GetComponent<Image>();
 		Texture2D tex = sprite.sprite.texture;
-		byte[] screenshot = tex.EncodeToPNG();
 		if (tex == null) {
 			Debug.Log("Textura je prazna");
+			return;
 		}
-		else
+		byte[] screenshot = tex.EncodeToPNG();
 		Debug.Log("Textura je :" + screenshot.Length);
 
 		var wwwForm = new WWWForm();
@@ -278,6 +278,9 @@ public class FacebookManager : MonoBehaviour {
 				FB.API ("/me/permissions", HttpMethod.GET, (FBResult response) => {
 					Debug.Log (response.Text.ToString());
 					var data = Facebook.MiniJSON.Json.Deserialize(response.Text) as Dictionary<string, object>;
+					if (data == null || !data.ContainsKey ("data")) {
+						return;
+					}
 					var dataObject = (List<object>) data["data"];
 					
 					bool rekao = true;
@@ -336,14 +339,14 @@ public class FacebookManager : MonoBehaviour {
 		if (FB.IsLoggedIn) {
 		
 			otisaoDaLajkuje = true;
+			stranica = "Stranica";
+			IDstranice = "000000000000000";
+			nagrada = 120;
 			PlayerPrefs.SetInt ("otisaoDaLajkuje", nagrada);
 			PlayerPrefs.SetString ("IDstranice", IDstranice);
 			PlayerPrefs.SetString ("stranica", stranica);
 			PlayerPrefs.Save ();
 
-			stranica = "Stranica";
-			IDstranice = "000000000000000";
-			nagrada = 120;
 			StartCoroutine (otvaranjeStranice ("https://www.facebook.com/pages/Sample-Page/000000000000000"));
 
 		} else {
