@@ -159,7 +159,7 @@ public class FacebookNativeManager : MonoBehaviour {
 	public void UpdatePool()
 	{
 		StopCoroutine ("UpdatePoolOneByOne");
-		StartCoroutine (UpdatePoolOneByOne ());
+		StartCoroutine ("UpdatePoolOneByOne");
 	}
 
 
