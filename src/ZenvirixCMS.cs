@@ -117,7 +117,7 @@ public class ZenvirixCMS : MonoBehaviour {
 			break;
 		case "Unavailable":
                 statusText = "Banner unavailable!";
-                
+                bannerReady = false;
                 break;
 		}
 		Logger(statusText);
