@@ -1342,6 +1342,7 @@ public class AccessoriesMenager : MonoBehaviour {
                     string currentElement2 = list2[j];
                     if (currentElement == currentElement2){
                         list2.Remove(currentElement);
+                        j--;
                     }
                 }
             }
