@@ -1255,7 +1255,7 @@ public class AccessoriesMenager : MonoBehaviour {
                     if (GlobalVariables.currentShoe.heightOfHeels == "HighHeels"){
                          name= oldFSole.objectName + GlobalVariables.currentShoe.heightOfHeels+"Front"+part;
                     }else{
-                        name = newFSole.objectName + GlobalVariables.currentShoe.heightOfHeels+"Front"+part;
+                        name = oldFSole.objectName + GlobalVariables.currentShoe.heightOfHeels+"Front"+part;
                     }
                     
                 }else{
