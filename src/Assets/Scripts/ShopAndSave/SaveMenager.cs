@@ -235,8 +235,8 @@ public static class SaveMenager {
 
 	public static void PrintArraysOfPurchedItems(){
 		string txt= "col_";
-		foreach(int accId in purchasedColors){
-			txt =txt+ accId+"_";
+		foreach(int colId in purchasedColors){
+			txt =txt+ colId+"_";
 		}
 		Debug.Log(txt);
 		
@@ -253,17 +253,16 @@ public static class SaveMenager {
 		Debug.Log(txt);
 
 		txt= "acc_";
-		foreach(int carId in purchasedAccessories){
-			txt =txt+ carId+"_";
+		foreach(int accId in purchasedAccessories){
+			txt =txt+ accId+"_";
 		}
 		Debug.Log(txt);
 	}
 
 	public static bool BuyItem(int idOfItem, int priceOfItem, string typeOfItem){
-		int itemPrice = priceOfItem;
 		updated = false;
-		if(isEnoughMoney(itemPrice)){
-			SpentMoney(itemPrice);		
+		if(isEnoughMoney(priceOfItem)){
+			SpentMoney(priceOfItem);		
 			
 			if(PlayerPrefs.HasKey(myUser+"_"+typeOfItem)){
 				string tempSt = PlayerPrefs.GetString(myUser+"_"+typeOfItem);
