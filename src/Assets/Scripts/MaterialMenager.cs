@@ -627,25 +627,25 @@ public class MaterialMenager : MonoBehaviour
 		{
 			materialForAnimationWin = ReturnMaterialWin (materialName);
 
-			float angle3 = rotationHolder.transform.eulerAngles.y;
-			int test = Mathf.FloorToInt(angle3);
+			float holderAngle = rotationHolder.transform.eulerAngles.y;
+			int currentAngle = Mathf.FloorToInt(holderAngle);
 
 			if (materialName !="Sole" && materialName != "Heel"){
-				test +=180;
+				currentAngle +=180;
 			}
 
-			if (test > 50 && test < 230)
+			if (currentAngle > 50 && currentAngle < 230)
 			{
-				angle = test - 50;
+				angle = currentAngle - 50;
 				angle *= -1;
 			}
-			if (test <= 50)
+			if (currentAngle <= 50)
 			{
-				angle = 50 - test;
+				angle = 50 - currentAngle;
 			}
-			if (test >= 230)
+			if (currentAngle >= 230)
 			{
-				angle = 360 - test + 50;
+				angle = 360 - currentAngle + 50;
 			}
 
 			timer = 0;
@@ -706,7 +706,7 @@ public class MaterialMenager : MonoBehaviour
 				Destroy (child.gameObject);
 			}
 		}
-		int tmpInt = 1;
+		int index = 1;
 
         foreach (MaterialColorCombination colorComb in GlobalVariables.listOfColorCombinations) {
             if (colorComb.id > -1) {
@@ -721,7 +721,7 @@ public class MaterialMenager : MonoBehaviour
 				
                     newButton.name = "DiffuseColor_" + colorComb.id;
                     newButton.transform.localScale = new Vector3 (1, 1, 1);
-                    if (tmpInt % GlobalVariables.stepForNativeAds == 0)
+                    if (index % GlobalVariables.stepForNativeAds == 0)
                     {
                         GameObject nativeAd = FacebookNativeManager.Instance.GetNativeAd();
                         if (nativeAd != null)
@@ -734,7 +734,7 @@ public class MaterialMenager : MonoBehaviour
 
                         }
                     }
-				    tmpInt++;
+				    index++;
                 }
                 if (!oneColor && colorComb.colorCobinationIds[0] != colorComb.colorCobinationIds[1]) {
 
@@ -747,7 +747,7 @@ public class MaterialMenager : MonoBehaviour
 
                     newButton.name = "DiffuseColor_" + colorComb.id;
                     newButton.transform.localScale = new Vector3 (1, 1, 1);
-                    if (tmpInt % GlobalVariables.stepForNativeAds == 0)
+                    if (index % GlobalVariables.stepForNativeAds == 0)
                     {
                         GameObject nativeAd = FacebookNativeManager.Instance.GetNativeAd();
                         if (nativeAd != null)
@@ -760,7 +760,7 @@ public class MaterialMenager : MonoBehaviour
 
                         }
                     }
-                    tmpInt++;
+                    index++;
                 }
             }
 		}
@@ -799,15 +799,15 @@ public class MaterialMenager : MonoBehaviour
 		}
 	}
 
-	public void ActivateSCROLLSUBSTANCE(bool disabe){
-		if(!disabe){
+	public void ActivateSCROLLSUBSTANCE(bool activate){
+		if(!activate){
 			groupName = string.Empty;
 		}
-		avtivatedScrollHolder = disabe;
+		avtivatedScrollHolder = activate;
 		GameObject SCROLLSUBSTANCE = GameObject.Find("SCROLLSUBSTANCE");
         GameObject ScrollHolder = SCROLLSUBSTANCE.transform.FindChild("ScrollHolder").gameObject;
 		foreach (Transform child in ScrollHolder.transform) {
-			child.gameObject.SetActive(disabe);
+			child.gameObject.SetActive(activate);
             if (child.name != "COLLIDER") {
                 child.GetChild(0).FindChild("Price").gameObject.SetActive(false);
                 child.GetChild(0).FindChild("PriceIOS").gameObject.SetActive(true);
