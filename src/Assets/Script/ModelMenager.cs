@@ -17,8 +17,6 @@ public class ModelMenager : MonoBehaviour {
 
 	public List<Texture2D> listOfLoadTextures;
 
-	static Dictionary<string, int> cm;
-
 	private void Awake()
 	{
 		listOfLoadTextures = new List<Texture2D> ();

@@ -796,8 +796,6 @@ public static class Parser
 	}
 
 
-	private static Dictionary<string,int> cr;
-
 	public static void ParseColors(string nameOfFIle){
 		if (GlobalVariables.listOfColors != null) {
 			GlobalVariables.listOfColors.Clear ();

@@ -24,8 +24,6 @@ public class ScrollItem : MonoBehaviour {
     public int ID;
 	
 	private float tmpZoom;
-	private static Dictionary<string, int> ct;
-	private static Dictionary<string, int> cu;
 	
 	public void Awake() {
 		isRotatedColors = false;
