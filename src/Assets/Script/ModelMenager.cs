@@ -407,7 +407,7 @@ public class ModelMenager : MonoBehaviour {
 		foreach (SaveItem saveItem in GlobalVariables.listSaveItem) {
 			Debug.Log ("LOAD ITEM " + saveItem.indexName);
 
-			GameObject itemNew = (GameObject)Instantiate (button);
+			GameObject itemNew = Instantiate (button);
 			itemNew.SetActive (true);
 			itemNew.GetComponent<ScrollItem> ().SetSaveItem (saveItem);
 			itemNew.name = "Button_" + saveItem.indexName;
@@ -501,7 +501,7 @@ public class ModelMenager : MonoBehaviour {
 		int currentIndex = 1;
 		if ("backShoes" == partOfShoe) {
 			foreach (BackShoe item in GlobalVariables.dicBackShoes[GlobalVariables.currentShoe.typeOfShoes]) {
-				GameObject itemNew = (GameObject)Instantiate (button);
+				GameObject itemNew = Instantiate (button);
 				itemNew.SetActive (true);
 				itemNew.GetComponent<ScrollItem> ().SetBackShoe (item);
 				itemNew.transform.SetParent (scroll.transform);
@@ -519,7 +519,7 @@ public class ModelMenager : MonoBehaviour {
 			}
 		} else if ("backSoles" == partOfShoe) {
 			foreach (BackSole item in GlobalVariables.listBackSoles) {
-				GameObject itemNew = (GameObject)Instantiate (button);
+				GameObject itemNew = Instantiate (button);
 				itemNew.SetActive (true);
 				itemNew.GetComponent<ScrollItem> ().SetBackSole (item);
 				itemNew.transform.SetParent (scroll.transform);
@@ -537,7 +537,7 @@ public class ModelMenager : MonoBehaviour {
 			}
 		} else if ("frontShoes" == partOfShoe) {
 			foreach (FrontShoe item in GlobalVariables.dicFrontShoes[GlobalVariables.currentShoe.typeOfShoes]) {
-				GameObject itemNew = (GameObject)Instantiate (button);
+				GameObject itemNew = Instantiate (button);
 				itemNew.SetActive (true);
 				itemNew.GetComponent<ScrollItem> ().SetFrontShoe (item);
 				itemNew.transform.SetParent (scroll.transform);
@@ -556,7 +556,7 @@ public class ModelMenager : MonoBehaviour {
 		} else if ("frontSoles" == partOfShoe) {
 			if (GlobalVariables.currentShoe.heightOfHeels == "HighHeels") {
 				foreach (FrontSole item in GlobalVariables.listFrontSoles) {
-					GameObject itemNew = (GameObject)Instantiate (button);
+					GameObject itemNew = Instantiate (button);
 					itemNew.SetActive (true);
 					itemNew.GetComponent<ScrollItem> ().SetFrontSole (item);
 					itemNew.transform.SetParent (scroll.transform);
@@ -574,7 +574,7 @@ public class ModelMenager : MonoBehaviour {
 				}
 			} else {
 				foreach (FrontSole item in GlobalVariables.listTypeOfPlatform) {
-					GameObject itemNew = (GameObject)Instantiate (button);
+					GameObject itemNew = Instantiate (button);
 					itemNew.SetActive (true);
 					itemNew.GetComponent<ScrollItem> ().SetFrontSole (item);
 					itemNew.transform.SetParent (scroll.transform);

@@ -895,7 +895,7 @@ static class AnimationExtensions
         {                        
                                    
               
-                _currState.normalizedTime += ((float)skipFrames / 240f) * step;
+                _currState.normalizedTime += (skipFrames / 240f) * step;
               
                 if (_currState.normalizedTime > 1)
                 {

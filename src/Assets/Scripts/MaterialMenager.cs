@@ -712,7 +712,7 @@ public class MaterialMenager : MonoBehaviour
             if (colorComb.id > -1) {
                 if (oneColor && colorComb.colorCobinationIds[0] == colorComb.colorCobinationIds[1]) {
 
-                    GameObject newButton = Instantiate (firstElement, colorScrollHolder.transform.position, colorScrollHolder.transform.rotation) as GameObject;
+                    GameObject newButton = Instantiate (firstElement, colorScrollHolder.transform.position, colorScrollHolder.transform.rotation);
                     newButton.gameObject.SetActive(true);
                     newButton.transform.SetParent (colorScrollHolder.transform);
                     newButton.GetComponent<ScrollItem> ().SetColor (colorComb);
@@ -738,7 +738,7 @@ public class MaterialMenager : MonoBehaviour
                 }
                 if (!oneColor && colorComb.colorCobinationIds[0] != colorComb.colorCobinationIds[1]) {
 
-                    GameObject newButton = Instantiate (firstElement, colorScrollHolder.transform.position, colorScrollHolder.transform.rotation) as GameObject;
+                    GameObject newButton = Instantiate (firstElement, colorScrollHolder.transform.position, colorScrollHolder.transform.rotation);
                     newButton.gameObject.SetActive(true);
                     newButton.transform.SetParent (colorScrollHolder.transform);
                     newButton.GetComponent<ScrollItem> ().SetColor (colorComb);

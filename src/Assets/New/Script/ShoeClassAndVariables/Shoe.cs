@@ -286,7 +286,7 @@ public class Shoe
 				Transform leftShoesPos = GameObject.Find("ShoeLeft").transform;
 				leftShoesPos.localPosition = new Vector3(shoesPos.localPosition.x, shoesPos.localPosition.y, shoesPos.localPosition.z);
 				
-				GameObject temp = (GameObject)UnityEngine.Object.Instantiate(item);
+				GameObject temp = UnityEngine.Object.Instantiate(item);
 				UnityEngine.Object.Destroy(temp.GetComponent<MeshCollider>());		
 				UnityEngine.Object.Destroy(temp.GetComponent<Animation>());	
 				UnityEngine.Object.Destroy(temp.GetComponent<ScrollBarDisableRotOfModel>());	
@@ -301,7 +301,7 @@ public class Shoe
 				Transform rightShoesPos = GameObject.Find("ShoeRight").transform;
 				rightShoesPos.localPosition = new Vector3(shoesPos.localPosition.x, shoesPos.localPosition.y, shoesPos.localPosition.z);
 				
-				GameObject tempRight = (GameObject)UnityEngine.Object.Instantiate(item);
+				GameObject tempRight = UnityEngine.Object.Instantiate(item);
 				UnityEngine.Object.Destroy(tempRight.GetComponent<MeshCollider>());
 				UnityEngine.Object.Destroy(tempRight.GetComponent<Animation>());	
 				UnityEngine.Object.Destroy(tempRight.GetComponent<ScrollBarDisableRotOfModel>());	
@@ -323,7 +323,7 @@ public class Shoe
 				Transform leftAccesPos = GameObject.Find("AccessLeft").transform;
 				leftAccesPos.localPosition = new Vector3(0f,shoes.position.y,0f);
 				
-				GameObject temp = (GameObject)UnityEngine.Object.Instantiate(item.transform.GetChild(0).gameObject);
+				GameObject temp = UnityEngine.Object.Instantiate(item.transform.GetChild(0).gameObject);
 				UnityEngine.Object.Destroy(temp.transform.GetComponent<MeshCollider>());
 				UnityEngine.Object.Destroy(temp.transform.GetComponent<Animation>());
 				temp.name = item.name;
@@ -338,7 +338,7 @@ public class Shoe
 				Transform rightAccesPos = GameObject.Find("AccessRight").transform;
 				rightAccesPos.localPosition = new Vector3(0f,shoes.position.y,0f);
 				
-				GameObject tempRight = (GameObject)UnityEngine.Object.Instantiate(item.transform.GetChild(0).gameObject);
+				GameObject tempRight = UnityEngine.Object.Instantiate(item.transform.GetChild(0).gameObject);
 				UnityEngine.Object.Destroy(tempRight.transform.GetComponent<MeshCollider>());
 				UnityEngine.Object.Destroy(tempRight.transform.GetComponent<Animation>());
 				tempRight.name = item.name;
@@ -356,7 +356,7 @@ public class Shoe
 		
 			GameObject shadow = GameObject.Find("Shadow").gameObject;
 			Transform leftShadow = GameObject.Find("ShoesLeftCopy").transform;
-			GameObject shadowleft = ((GameObject)UnityEngine.Object.Instantiate(shadow));
+			GameObject shadowleft = UnityEngine.Object.Instantiate(shadow);
 			shadowleft.name = "ShadowLeft";
 			shadowleft.transform.parent = leftShadow;
 			shadowleft.transform.localScale = shadow.transform.localScale;
@@ -366,7 +366,7 @@ public class Shoe
 
 
 			Transform rightShadow = GameObject.Find("ShoesRightCopy").transform;
-			GameObject shadowRight = ((GameObject)UnityEngine.Object.Instantiate(shadow));
+			GameObject shadowRight = UnityEngine.Object.Instantiate(shadow);
 			shadowRight.name = "ShadowRight";
 			shadowRight.transform.parent = rightShadow;
 			shadowRight.transform.localScale = shadow.transform.localScale;

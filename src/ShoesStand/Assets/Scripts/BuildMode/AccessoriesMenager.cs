@@ -943,7 +943,7 @@ public class AccessoriesMenager : MonoBehaviour {
         if(accessoriesInfo != null){
             GameObject accSource = GameObject.Find("ShoeStandScene").transform.FindChild("RotationHolder").FindChild("Decorations").FindChild(accessoriesInfo.name).gameObject;
             GameObject created = GameObject.Find("ShoeStandScene").transform.FindChild("RotationHolder").FindChild("Decorations").FindChild("Created").gameObject;
-            accessories = GameObject.Instantiate(accSource) as GameObject;
+            accessories = GameObject.Instantiate(accSource);
             accessories.GetComponent<AccessoriesDescription>().idOfAccessoires = id;
             accessories.GetComponent<AccessoriesDescription>().name = accessoriesInfo.name;
             accessories.GetComponent<AccessoriesDescription>().typeOfAccessories = typeOfAccessories;
@@ -1017,7 +1017,7 @@ public class AccessoriesMenager : MonoBehaviour {
             foreach(Accessories accessories in GlobalVariables.listOfRibbons){
                 
 
-                    GameObject newAccessoriesMenuButton = GameObject.Instantiate(accessoriesPrefab) as GameObject;
+                    GameObject newAccessoriesMenuButton = GameObject.Instantiate(accessoriesPrefab);
                     Color col = Color.white;
                     if (ribboneSprites.ContainsKey(accessories.name))
                     {
@@ -1045,7 +1045,7 @@ public class AccessoriesMenager : MonoBehaviour {
                 foreach(Accessories accessories in GlobalVariables.listOfRhinestones){
                     
 
-                    GameObject newAccessoriesMenuButton = GameObject.Instantiate(accessoriesPrefab) as GameObject;
+                    GameObject newAccessoriesMenuButton = GameObject.Instantiate(accessoriesPrefab);
                     Color col = Color.white;
                     foreach(MaterialColor colorFromList in GlobalVariables.listOfColors){
                         if (accessories.idOfColor == colorFromList.id){
