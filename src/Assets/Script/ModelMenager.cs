@@ -278,10 +278,10 @@ public class ModelMenager : MonoBehaviour {
 		GameObject image = GameObject.Find ("UiCanvasMainMenu").gameObject.transform.FindChild ("BuildMode4").FindChild ("SharePicture").FindChild ("Photo").FindChild ("Image1").gameObject;
 
 		if (image != null) {
-			Image renderer = image.GetComponent<Image> ();
-			if (renderer.sprite != null) {
-				Destroy (renderer.sprite.texture);
-				Destroy (renderer.sprite);
+			Image photo = image.GetComponent<Image> ();
+			if (photo.sprite != null) {
+				Destroy (photo.sprite.texture);
+				Destroy (photo.sprite);
 				Destroy (texForShare);
 			}
 
@@ -298,7 +298,7 @@ public class ModelMenager : MonoBehaviour {
 			int x = (width - newHeight) / 2;
 			sprite = Sprite.Create (texForShare, new Rect (x, (int)(texForShare.height * 0.15f), newHeight,newHeight), new Vector2 (0, 0));
 
-			renderer.sprite = sprite;
+			photo.sprite = sprite;
 			byte[] bytes = texForShare.EncodeToPNG ();
 			File.WriteAllBytes (Parser.GetDataPath() +"/SaveForShareFacebookTwiter.png", bytes);
 

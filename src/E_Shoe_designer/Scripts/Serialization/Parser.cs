@@ -275,8 +275,8 @@ public static class Parser
 
 	private static List<FrontSole> ParseFrontSoles (XElement root)
 	{
-		IEnumerable<XElement> frontShoes = root.Elements ("frontSoles");
-			IEnumerable<XElement> elements = frontShoes.Elements ("frontSole");
+		IEnumerable<XElement> frontSoles = root.Elements ("frontSoles");
+			IEnumerable<XElement> elements = frontSoles.Elements ("frontSole");
 		List<FrontSole> ret = new List<FrontSole> ();
 			foreach (XElement item in elements) {
 			ret.Add(ParseFrontSole (item));
@@ -310,8 +310,8 @@ public static class Parser
 
 	private static List<BackSole> ParseBackSoles (XElement root)
 	{
-		IEnumerable<XElement> frontShoes = root.Elements ("backSoles");
-			IEnumerable<XElement> elements = frontShoes.Elements ("backSole");
+		IEnumerable<XElement> backSoles = root.Elements ("backSoles");
+			IEnumerable<XElement> elements = backSoles.Elements ("backSole");
 		List<BackSole> ret = new List<BackSole>();
 		foreach (XElement item in elements) {
 
@@ -720,10 +720,10 @@ public static class Parser
 
 		List<GameObject> listAccesories = new List<GameObject> (GlobalVariables.currentShoe.accessories.Keys);
 		foreach (GameObject go in listAccesories) {
-			Accessories grn = new Accessories (go.name.Split (new char[]{ '_' })[0]);
-				grn.SetTransoform (go.transform);
-				grn.id = go.GetComponent<AccessoriesDescription>().idOfAccessoires;
-				XElement acc = SaveOneAccessories (grn);
+			Accessories accessory = new Accessories (go.name.Split (new char[]{ '_' })[0]);
+				accessory.SetTransoform (go.transform);
+				accessory.id = go.GetComponent<AccessoriesDescription>().idOfAccessoires;
+				XElement acc = SaveOneAccessories (accessory);
 				acc.SetAttributeValue ("meshName", GlobalVariables.currentShoe.accessories[go]);
 				decorations.Add (acc);
 

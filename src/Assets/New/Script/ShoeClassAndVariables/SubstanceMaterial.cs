@@ -52,7 +52,7 @@ public class SubstanceMaterial : ItemForBuying
 
 	public void Randomize()
 	{
-		List<int> textures = new List<int>();
+		List<int> combinationIds = new List<int>();
 		List<int> colorIds = new List<int>(); //from GlobalVariabels.listOfColors
 		
 		foreach(MaterialColor item in GlobalVariables.listOfColors)
@@ -62,13 +62,13 @@ public class SubstanceMaterial : ItemForBuying
 		
 		foreach(MaterialColorCombination item in GlobalVariables.listOfColorCombinations)
 		{ 
-			textures.Add(item.id);
+			combinationIds.Add(item.id);
 		}
 		
 		price = UnityEngine.Random.Range(0,100);
 		
 		shininess = UnityEngine.Random.Range(0f,1f);
-		idOfCombination = textures[UnityEngine.Random.Range(0,textures.Count)];
+		idOfCombination = combinationIds[UnityEngine.Random.Range(0,combinationIds.Count)];
 		List <bool> dublTrip = new List<bool>();
 		dublTrip.Add(true);
 		dublTrip.Add(false);

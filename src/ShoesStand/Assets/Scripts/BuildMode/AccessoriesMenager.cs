@@ -272,7 +272,7 @@ public class AccessoriesMenager : MonoBehaviour {
             right.y = center.y - height;
 
             RaycastHit hit1 = new RaycastHit();
-            Transform lastPartent = lastSelectedAccess.transform;
+            Transform lastSelectedTransform = lastSelectedAccess.transform;
             bool accessoriesCanBeCreated = false;
             if (Physics.Raycast(camera.ScreenPointToRay(camera.WorldToScreenPoint(top)), out hit1, Mathf.Infinity, modelLayer) && CanSetAccessories(hit1) && !Physics.Raycast(camera.ScreenPointToRay(camera.WorldToScreenPoint(top)), Mathf.Infinity, accessoriesLayer)){
                 accessoriesCanBeCreated = true;
@@ -302,7 +302,7 @@ public class AccessoriesMenager : MonoBehaviour {
                 currentAccessories.name= lastSelectedAccess.name.Split('_')[0]+"_"+num;
                 currentAccessories.transform.SetParent(parent);
                 ChangeAccesoriesPosition(hit1);
-                currentAccessories.transform.localScale = lastPartent.localScale;
+                currentAccessories.transform.localScale = lastSelectedTransform.localScale;
                 Vector3 euler = currentAccessories.transform.eulerAngles;
                 euler.z = lastSelectedAccess.transform.rotation.eulerAngles.z;
                 currentAccessories.transform.eulerAngles = euler;
@@ -999,18 +999,18 @@ public class AccessoriesMenager : MonoBehaviour {
         if (refresh || this.typeOfAccessories != typeOfAccessories){
             this.typeOfAccessories = typeOfAccessories;
             GameObject uiCanvas = GameObject.Find("UiCanvasMainMenu");
-            GameObject buildMode = uiCanvas.transform.FindChild("BuildMode3.5").FindChild("SCROLLholder").FindChild("ScrollMesh").FindChild("Scroll").gameObject;
-            foreach(Transform par in buildMode.transform){
+            GameObject scroll = uiCanvas.transform.FindChild("BuildMode3.5").FindChild("SCROLLholder").FindChild("ScrollMesh").FindChild("Scroll").gameObject;
+            foreach(Transform par in scroll.transform){
                 if(par.name.Contains("NATIVE")){
                     FacebookNativeManager.Instance.SetNativeAdBtn(par.gameObject);
                 }
             }
-            foreach(Transform par in buildMode.transform){
+            foreach(Transform par in scroll.transform){
                 if(par.gameObject.name != "AccessoriesButton"){
                     Object.DestroyObject(par.gameObject);
                 }
             }
-            GameObject accessoriesPrefab = buildMode.transform.FindChild("AccessoriesButton").gameObject;
+            GameObject accessoriesPrefab = scroll.transform.FindChild("AccessoriesButton").gameObject;
             int index = 1;
             if (typeOfAccessories == "ribbons"){
 
@@ -1027,7 +1027,7 @@ public class AccessoriesMenager : MonoBehaviour {
                     newAccessoriesMenuButton.SetActive(true);
                     newAccessoriesMenuButton.name = "Ribbons_" + accessories.id;
                     newAccessoriesMenuButton.GetComponent<ScrollItem>().SetAccessories(accessories);
-                    newAccessoriesMenuButton.transform.SetParent(buildMode.transform);
+                    newAccessoriesMenuButton.transform.SetParent(scroll.transform);
                     newAccessoriesMenuButton.transform.localScale = new Vector3(1,1,1);
                     
                     if(index%GlobalVariables.stepForNativeAds == 0){
@@ -1035,7 +1035,7 @@ public class AccessoriesMenager : MonoBehaviour {
                         if(native!=null){
                             native.GetComponent<LayoutElement>().minHeight = 150;
                             native.GetComponent<LayoutElement>().minWidth = 286;
-                            native.transform.SetParent(buildMode.transform);
+                            native.transform.SetParent(scroll.transform);
                             native.transform.localScale = new Vector3(1,1,1);
                         }
                     }
@@ -1061,7 +1061,7 @@ public class AccessoriesMenager : MonoBehaviour {
                     newAccessoriesMenuButton.SetActive(true);
                     newAccessoriesMenuButton.name = "RhineStones_" + accessories.id;
                     newAccessoriesMenuButton.GetComponent<ScrollItem>().SetAccessories(accessories);
-                    newAccessoriesMenuButton.transform.SetParent(buildMode.transform);
+                    newAccessoriesMenuButton.transform.SetParent(scroll.transform);
                     newAccessoriesMenuButton.transform.localScale = new Vector3(1,1,1);
 
                     if(index%GlobalVariables.stepForNativeAds == 0){
@@ -1070,7 +1070,7 @@ public class AccessoriesMenager : MonoBehaviour {
                         if(native!=null){
                             native.GetComponent<LayoutElement>().minHeight = 150;
                             native.GetComponent<LayoutElement>().minWidth = 286;
-                            native.transform.SetParent(buildMode.transform);
+                            native.transform.SetParent(scroll.transform);
                             native.transform.localScale = new Vector3(1,1,1);
                         }
                     }
@@ -1083,8 +1083,8 @@ public class AccessoriesMenager : MonoBehaviour {
 
     public void RefreshSelect(){
         GameObject uiCanvas = GameObject.Find("UiCanvasMainMenu");
-        GameObject buildMode = uiCanvas.transform.FindChild("BuildMode3.5").FindChild("SCROLLholder").FindChild("ScrollMesh").FindChild("Scroll").gameObject;
-        foreach(Transform par in buildMode.transform){
+        GameObject scroll = uiCanvas.transform.FindChild("BuildMode3.5").FindChild("SCROLLholder").FindChild("ScrollMesh").FindChild("Scroll").gameObject;
+        foreach(Transform par in scroll.transform){
             if(par.gameObject.name != "AccessoriesButton" && !par.gameObject.name.Contains("NATIVE")){
 
                 if(par.gameObject.GetComponent<ScrollItem>().currentAccessories.id == idOfAccessories){

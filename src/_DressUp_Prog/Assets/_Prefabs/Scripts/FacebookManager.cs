@@ -228,8 +228,8 @@ public class FacebookManager : MonoBehaviour {
 
 	void UploadPhotoOnFacebook(){
 		var canvasUi = GameObject.Find ("UiCanvasMainMenu").gameObject;
-		var sprite = (canvasUi.transform.FindChild ("BuildMode4").FindChild ("SharePicture").FindChild ("Photo").FindChild ("Image1")).GetComponent<Image>();
-		Texture2D tex = sprite.sprite.texture;
+		var photo = (canvasUi.transform.FindChild ("BuildMode4").FindChild ("SharePicture").FindChild ("Photo").FindChild ("Image1")).GetComponent<Image>();
+		Texture2D tex = photo.sprite.texture;
 		if (tex == null) {
 			Debug.Log("Textura je prazna");
 			return;

@@ -198,14 +198,14 @@ public class FacebookNativeManager : MonoBehaviour {
 
 	}
 
-	public void DeleteNativeAD(string refToBtn)
+	public void DeleteNativeAD(string nameOfAd)
 	{
-		Debug.Log ("NAME OF ADD DDDDDDDDDDDDDDDDD " + refToBtn);
+		Debug.Log ("NAME OF ADD DDDDDDDDDDDDDDDDD " + nameOfAd);
 
 		int indexToDelete = -1;
 		for (int i = 0; i < poolOfBtns.Count; i++) {
 			if (poolOfBtns [i] != null) {
-				if (poolOfBtns [i].name == refToBtn) {
+				if (poolOfBtns [i].name == nameOfAd) {
 					indexToDelete = i;
 				}
 			}
