@@ -86,9 +86,7 @@ public class NativeAdTest : MonoBehaviour
 
         Debug.Log("Initialize NATIVE AD");
 
-        NativeAd nativeAd1 = new NativeAd(placement_Id);
-
-        this.nativeAd = nativeAd1;
+        this.nativeAd = new NativeAd(placement_Id);
 
         this.nativeAd.RegisterGameObjectForImpression(this.gameObject, new[] { this.callToActionButton });
 

@@ -140,10 +140,7 @@ public class NativeAdTestCanvas : MonoBehaviour
 
         Debug.Log("Initialize NATIVE AD");
 
-        NativeAd nativeAd1 = new NativeAd(this.placement_Id);
-
-
-        this.nativeAd = nativeAd1;
+        this.nativeAd = new NativeAd(this.placement_Id);
 
         this.nativeAd.RegisterGameObjectForImpression(this.gameObject, new[] { this.callToActionButton });
         AdSettings.AddTestDevice("YOUR_TEST_DEVICE_HASH_1");
