@@ -874,7 +874,7 @@ public class ModelMenager : MonoBehaviour {
 					accessoriesMenagerScript.center.transform.position = new Vector3 (-4000, 1.3f, -11.6f);
 					if (GlobalVariables.currentShoe.frontShoe != null) {
 						if (fShoe.large != GlobalVariables.currentShoe.frontShoe.large) {
-							accessoriesMenagerScript.FOV = 58;
+							accessoriesMenagerScript.FOV = accessoriesMenagerScript.zoomOUTBoot;
 							Debug.Log ("50");
 						} 
 					}
