@@ -121,7 +121,7 @@ public class SubstanceCard : MonoBehaviour {
     public void SetSubstance () 
     {
         loadItem = null;
-        loadItem = transform.FindChild("ThumbTexture").GetComponent<SubstanceItem>(); ;
+        loadItem = transform.FindChild("ThumbTexture").GetComponent<SubstanceItem>();
     }
 
     public void SetLanguage () 
@@ -135,7 +135,7 @@ public class SubstanceCard : MonoBehaviour {
 
 	public void SetStartNum (float wait) {
         myCurrentCardNum = -1;
-        string[] namesBuffers = gameObject.name.Split(new string[] { "_" }, System.StringSplitOptions.None); ;
+        string[] namesBuffers = gameObject.name.Split(new string[] { "_" }, System.StringSplitOptions.None);
         MyCurrentCardNum = int.Parse(namesBuffers[1]); 
     }
 
